@@ -1,0 +1,423 @@
+using ClosedXML.Excel;
+using Microsoft.EntityFrameworkCore;
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.IO;
+using System.Net.Mail;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Media.Animation;
+using System.Windows.Resources;
+using Typeref = System.Nullable<bool>;
+using Sw = AdomsModel.SizeWind;
+
+namespace Adoms
+{
+    public partial class MainWindow : Window
+    {
+        public MainWindow()
+        {
+            // The method returns at once if _contentLoaded is already set, so the controls and
+            // handlers are built only once.
+            InitializeComponent();
+        }
+
+        //画面の構築
+        private void InitializeComponent()
+        {
+            if (_contentLoaded)
+            {
+                return;
+            }
+            _contentLoaded = true;
+
+            Wmain = this;
+            Name = "Wmain";
+
+            var root = new StackPanel();
+
+            //メニューボタン
+            var menuPanel = new WrapPanel();
+            ButtonClose = new Button { Name = "ButtonClose" };
+            ButtonClose.Click += Button_Click_End;
+            menuPanel.Children.Add(ButtonClose);
+            ButtonRead = new Button { Name = "ButtonRead" };
+            ButtonRead.Click += ButtonRead_Click;
+            menuPanel.Children.Add(ButtonRead);
+            ButtonHantei = new Button { Name = "ButtonHantei" };
+            ButtonHantei.Click += ButtonHantei_Click;
+            menuPanel.Children.Add(ButtonHantei);
+            ButtonCsv = new Button { Name = "ButtonCsv" };
+            ButtonCsv.Click += ButtonCsv_Click;
+            menuPanel.Children.Add(ButtonCsv);
+            ButtonRun = new Button { Name = "ButtonRun" };
+            ButtonRun.Click += BRClick;
+            menuPanel.Children.Add(ButtonRun);
+            ButtonTest = new Button { Name = "ButtonTest" };
+            ButtonTest.Click += ButtonTest_Click;
+            menuPanel.Children.Add(ButtonTest);
+            BtnPrev = new Button { Name = "BtnPrev" };
+            BtnPrev.Click += BtnPrev_Click;
+            menuPanel.Children.Add(BtnPrev);
+            BtnBlnk2 = new Button { Name = "BtnBlnk2" };
+            menuPanel.Children.Add(BtnBlnk2);
+            BtnSoshiki = new Button { Name = "BtnSoshiki" };
+            BtnSoshiki.Click += BtnSoshiki_Click;
+            menuPanel.Children.Add(BtnSoshiki);
+            BtnKanri = new Button { Name = "BtnKanri" };
+            BtnKanri.Click += BtnKanri_Click;
+            menuPanel.Children.Add(BtnKanri);
+            BtnHelp = new Button { Name = "BtnHelp" };
+            BtnHelp.Click += BtnHelp_Click;
+            menuPanel.Children.Add(BtnHelp);
+            root.Children.Add(menuPanel);
+
+            //運転者情報
+            var headPanel = new WrapPanel();
+            TBtype = new Label { Name = "TBtype" };
+            headPanel.Children.Add(TBtype);
+            TBjmtype = new Label { Name = "TBjmtype" };
+            headPanel.Children.Add(TBjmtype);
+            TBUnm = new TextBox { Name = "TBUnm" };
+            TBUnm.TextChanged += TBUnm_TextChanged;
+            headPanel.Children.Add(TBUnm);
+            TBuid = new TextBox { Name = "TBuid" };
+            headPanel.Children.Add(TBuid);
+            TBSosikinm = new TextBox { Name = "TBSosikinm" };
+            TBSosikinm.TextChanged += TBSosikinm_TextChanged;
+            headPanel.Children.Add(TBSosikinm);
+            TBknm = new TextBox { Name = "TBknm" };
+            TBknm.TextChanged += TBSosikinm_TextChanged;
+            headPanel.Children.Add(TBknm);
+            TBjid = new TextBox { Name = "TBjid" };
+            headPanel.Children.Add(TBjid);
+            TBsono = new TextBox { Name = "TBsono" };
+            headPanel.Children.Add(TBsono);
+            TBkisanbi = new TextBox { Name = "TBkisanbi" };
+            headPanel.Children.Add(TBkisanbi);
+            root.Children.Add(headPanel);
+
+            //期間指定
+            var datePanel = new WrapPanel();
+            DPstart = new DatePicker { Name = "DPstart" };
+            DPstart.SelectedDateChanged += DPstart_SelectedDateChanged;
+            datePanel.Children.Add(DPstart);
+            LBenddd = new Label { Name = "LBenddd" };
+            datePanel.Children.Add(LBenddd);
+            LBenddt = new Label { Name = "LBenddt" };
+            datePanel.Children.Add(LBenddt);
+            BUsetmae = new Button { Name = "BUsetmae" };
+            BUsetmae.Click += BUsetmae_Click;
+            datePanel.Children.Add(BUsetmae);
+            BUsetone = new Button { Name = "BUsetone" };
+            BUsetone.Click += BUsetone_Click;
+            datePanel.Children.Add(BUsetone);
+            BUsetato = new Button { Name = "BUsetato" };
+            BUsetato.Click += BUsetato_Click;
+            datePanel.Children.Add(BUsetato);
+            BUwstart = new Button { Name = "BUwstart" };
+            BUwstart.Click += BUwstart_Click;
+            datePanel.Children.Add(BUwstart);
+            BUwclear = new Button { Name = "BUwclear" };
+            BUwclear.Click += BUwclear_Click;
+            datePanel.Children.Add(BUwclear);
+            btnBunQ = new Button { Name = "btnBunQ" };
+            btnBunQ.Click += btnBunQ_Click;
+            datePanel.Children.Add(btnBunQ);
+            CBbunsuu = new ComboBox { Name = "CBbunsuu" };
+            datePanel.Children.Add(CBbunsuu);
+            root.Children.Add(datePanel);
+
+            //勤務一覧
+            DGkinmu = new DataGrid { Name = "DGkinmu" };
+            DGkinmu.SelectedCellsChanged += DGkinmu_SelectedCellsChanged;
+            var selectButton = new FrameworkElementFactory(typeof(Button));
+            selectButton.AddHandler(Button.ClickEvent, new RoutedEventHandler(BtnDPSelect_Click));
+            DGkinmu.Columns.Add(new DataGridTemplateColumn { CellTemplate = new DataTemplate { VisualTree = selectButton } });
+            DGTjm = new DataGridTextColumn();
+            DGkinmu.Columns.Add(DGTjm);
+            odost = new DataGridTextColumn();
+            DGkinmu.Columns.Add(odost);
+            odoed = new DataGridTextColumn();
+            DGkinmu.Columns.Add(odoed);
+            rkm = new DataGridTextColumn();
+            DGkinmu.Columns.Add(rkm);
+            jiyuu = new DataGridTextColumn();
+            DGkinmu.Columns.Add(jiyuu);
+            root.Children.Add(DGkinmu);
+
+            //勤務の編集
+            var editPanel = new WrapPanel();
+            editPanel.GotFocus += WrapPanel_GotFocus;
+            LbNo = new Label { Name = "LbNo" };
+            LbNo.MouseDoubleClick += LbNo_MouseDoubleClick;
+            editPanel.Children.Add(LbNo);
+            Kno = new TextBox { Name = "Kno" };
+            editPanel.Children.Add(Kno);
+            BtnDel = new Button { Name = "BtnDel" };
+            BtnDel.Click += BtnDel_Click;
+            editPanel.Children.Add(BtnDel);
+            BtnCut = new Button { Name = "BtnCut" };
+            BtnCut.Click += BtnCut_Click;
+            editPanel.Children.Add(BtnCut);
+            Hi = new TextBox { Name = "Hi" };
+            editPanel.Children.Add(Hi);
+            SKinmu = new ComboBox { Name = "SKinmu" };
+            SKinmu.LostFocus += SKinmu_LostFocus;
+            editPanel.Children.Add(SKinmu);
+            Unkai = new ComboBox { Name = "Unkai" };
+            editPanel.Children.Add(Unkai);
+            Jmkei = new ComboBox { Name = "Jmkei" };
+            editPanel.Children.Add(Jmkei);
+            Syubet = new ComboBox { Name = "Syubet" };
+            editPanel.Children.Add(Syubet);
+            Sthi = new DatePicker { Name = "Sthi" };
+            Sthi.SelectedDateChanged += Sthi_SelectedDateChanged;
+            editPanel.Children.Add(Sthi);
+            Sthhmm = new ComboBox { Name = "Sthhmm" };
+            Sthhmm.LostFocus += Sthhmm_LostFocus;
+            editPanel.Children.Add(Sthhmm);
+            BtnEdhhmmEd = new Button { Name = "BtnEdhhmmEd" };
+            BtnEdhhmmEd.Click += BtnEdhhmmEd_Click;
+            editPanel.Children.Add(BtnEdhhmmEd);
+            BtnSthhmm30 = new Button { Name = "BtnSthhmm30" };
+            BtnSthhmm30.Click += BtnSthhmm30_Click;
+            editPanel.Children.Add(BtnSthhmm30);
+            BtnSthhmmAdd = new Button { Name = "BtnSthhmmAdd" };
+            BtnSthhmmAdd.Click += BtnSthhmmAdd_Click;
+            editPanel.Children.Add(BtnSthhmmAdd);
+            BtnSthhmmDel = new Button { Name = "BtnSthhmmDel" };
+            BtnSthhmmDel.Click += BtnSthhmmDel_Click;
+            editPanel.Children.Add(BtnSthhmmDel);
+            Edhi = new DatePicker { Name = "Edhi" };
+            Edhi.SelectedDateChanged += Edhi_SelectedDateChanged;
+            editPanel.Children.Add(Edhi);
+            Edhhmm = new ComboBox { Name = "Edhhmm" };
+            Edhhmm.LostFocus += Edhhmm_LostFocus;
+            editPanel.Children.Add(Edhhmm);
+            BtnEdhhmmSt = new Button { Name = "BtnEdhhmmSt" };
+            BtnEdhhmmSt.Click += BtnEdhhmmSt_Click;
+            editPanel.Children.Add(BtnEdhhmmSt);
+            BtnEdhhmm30 = new Button { Name = "BtnEdhhmm30" };
+            BtnEdhhmm30.Click += BtnEdhhmm30_Click;
+            editPanel.Children.Add(BtnEdhhmm30);
+            BtnEdhhmmAdd = new Button { Name = "BtnEdhhmmAdd" };
+            BtnEdhhmmAdd.Click += BtnEdhhmmAdd_Click;
+            editPanel.Children.Add(BtnEdhhmmAdd);
+            BtnEdhhmmDel = new Button { Name = "BtnEdhhmmDel" };
+            BtnEdhhmmDel.Click += BtnEdhhmmDel_Click;
+            editPanel.Children.Add(BtnEdhhmmDel);
+            kshhmm = new TextBox { Name = "kshhmm" };
+            editPanel.Children.Add(kshhmm);
+            Stmm = new TextBox { Name = "Stmm" };
+            editPanel.Children.Add(Stmm);
+            Edmm = new TextBox { Name = "Edmm" };
+            editPanel.Children.Add(Edmm);
+            root.Children.Add(editPanel);
+
+            //更新・付帯情報
+            var updatePanel = new WrapPanel();
+            updatePanel.GotFocus += WrapPanel_GotFocus;
+            BtnUpdate = new Button { Name = "BtnUpdate" };
+            BtnUpdate.Click += BtnUpdate_Click;
+            updatePanel.Children.Add(BtnUpdate);
+            BtnUpGAdd = new Button { Name = "BtnUpGAdd" };
+            BtnUpGAdd.Click += BtnUpGAdd_Click;
+            updatePanel.Children.Add(BtnUpGAdd);
+            Jiyuu = new ComboBox { Name = "Jiyuu" };
+            updatePanel.Children.Add(Jiyuu);
+
+            WPhakutuki = new WrapPanel { Name = "WPhakutuki" };
+            LbSyuku1 = new Label { Name = "LbSyuku1" };
+            WPhakutuki.Children.Add(LbSyuku1);
+            LbSyuku2 = new Label { Name = "LbSyuku2" };
+            WPhakutuki.Children.Add(LbSyuku2);
+            SStart = new ComboBox { Name = "SStart" };
+            SStart.LostFocus += SStart_LostFocus;
+            WPhakutuki.Children.Add(SStart);
+            LbSyuku3 = new Label { Name = "LbSyuku3" };
+            WPhakutuki.Children.Add(LbSyuku3);
+            Shakuhist = new DatePicker { Name = "Shakuhist" };
+            WPhakutuki.Children.Add(Shakuhist);
+            LbSyuku4 = new Label { Name = "LbSyuku4" };
+            WPhakutuki.Children.Add(LbSyuku4);
+            ODOst = new TextBox { Name = "ODOst" };
+            ODOst.LostFocus += ODOst_LostFocus;
+            WPhakutuki.Children.Add(ODOst);
+            LbSyuku5 = new Label { Name = "LbSyuku5" };
+            WPhakutuki.Children.Add(LbSyuku5);
+            Shakuhied = new DatePicker { Name = "Shakuhied" };
+            WPhakutuki.Children.Add(Shakuhied);
+            LbSyuku6 = new Label { Name = "LbSyuku6" };
+            WPhakutuki.Children.Add(LbSyuku6);
+            ODOed = new TextBox { Name = "ODOed" };
+            ODOed.LostFocus += ODOed_LostFocus;
+            WPhakutuki.Children.Add(ODOed);
+            updatePanel.Children.Add(WPhakutuki);
+
+            WPhakutuki2 = new WrapPanel { Name = "WPhakutuki2" };
+            LBWPhakutuki2_1 = new Label { Name = "LBWPhakutuki2_1" };
+            WPhakutuki2.Children.Add(LBWPhakutuki2_1);
+            LBWPhakutuki2_2 = new Label { Name = "LBWPhakutuki2_2" };
+            WPhakutuki2.Children.Add(LBWPhakutuki2_2);
+            Rkm = new TextBox { Name = "Rkm" };
+            Rkm.LostFocus += Rkm_LostFocus;
+            WPhakutuki2.Children.Add(Rkm);
+            LBWPhakutuki2_3 = new Label { Name = "LBWPhakutuki2_3" };
+            WPhakutuki2.Children.Add(LBWPhakutuki2_3);
+            Syukuhaku = new ComboBox { Name = "Syukuhaku" };
+            WPhakutuki2.Children.Add(Syukuhaku);
+            SBasyo = new ComboBox { Name = "SBasyo" };
+            WPhakutuki2.Children.Add(SBasyo);
+            LBWPhakutuki2_4 = new Label { Name = "LBWPhakutuki2_4" };
+            WPhakutuki2.Children.Add(LBWPhakutuki2_4);
+            updatePanel.Children.Add(WPhakutuki2);
+
+            WPoomune2h = new WrapPanel { Name = "WPoomune2h" };
+            CBoomune = new ComboBox { Name = "CBoomune" };
+            WPoomune2h.Children.Add(CBoomune);
+            updatePanel.Children.Add(WPoomune2h);
+
+            WPyamu = new WrapPanel { Name = "WPyamu" };
+            Yamuriyu = new TextBox { Name = "Yamuriyu" };
+            WPyamu.Children.Add(Yamuriyu);
+            updatePanel.Children.Add(WPyamu);
+
+            SStartyoki = new ComboBox { Name = "SStartyoki" };
+            SStartyoki.LostFocus += SStartyoki_LostFocus;
+            updatePanel.Children.Add(SStartyoki);
+            Yokiriyu = new ComboBox { Name = "Yokiriyu" };
+            updatePanel.Children.Add(Yokiriyu);
+            root.Children.Add(updatePanel);
+
+            //メッセージ・表示倍率
+            var statusPanel = new WrapPanel();
+            LblMsg = new Label { Name = "LblMsg" };
+            statusPanel.Children.Add(LblMsg);
+            CmbPercent = new ComboBox { Name = "CmbPercent" };
+            CmbPercent.SelectionChanged += CmbPercent_SelectionChanged;
+            CmbPercent.DropDownClosed += CmbPercent_DropDownClosed;
+            statusPanel.Children.Add(CmbPercent);
+            root.Children.Add(statusPanel);
+
+            CVXY = new ScaleTransform();
+            CVone = new Canvas { Name = "CVone", LayoutTransform = CVXY };
+            root.Children.Add(CVone);
+
+            Content = root;
+        }
+    }
+    //テーブルデータの実体
+    //Key属性で主キーを定義する
+    public class Config
+    {
+        /// <summary>
+        /// configno is the primary key that Entity Framework uses to track Config rows.
+        /// </summary>
+        [Key]
+        public int configno { get; set; }
+
+        public string? nm1 { get; set; }
+        public string? nm2 { get; set; }
+        public string? syubetsu { get; set; }
+        public string? kikan { get; set; }
+        public string? errornm { get; set; }
+        public string? ihan { get; set; }
+        public string? doryoku { get; set; }
+        public string? ihanbiko { get; set; }
+        public string? typedate { get; set; }
+        public string? typetime { get; set; }
+        public string? reigai { get; set; }
+        public string? jisyou { get; set; }
+        public string? jiyuu { get; set; }
+        public string? jyoumu { get; set; }
+        public string? symbol { get; set; }
+        public string? tani { get; set; }
+        public int? kijyun { get; set; }
+        public string? jyouken { get; set; }
+    }
+
+    class Context : DbContext
+    {
+        public DbSet<Config>? Config { get; set; }
+        public DbSet<Errorlist>? Errorlist { get; set; }
+        public DbSet<AdomsModel.Untensya>? Untensya { get; set; }
+        public DbSet<AdomsModel.Soshiki>? Soshiki { get; set; }
+        public DbSet<AdomsModel.Kinmu>? Kinmu { get; set; }
+        public DbSet<AdomsModel.Kinmugoukei>? Kinmugoukei { get; set; }
+        public DbSet<AdomsModel.Vuntensya>? Vuntensya { get; set; }
+        public DbSet<AdomsModel.Vkinmugoukei>? Vkinmugoukei { get; set; }
+        public DbSet<AdomsModel.Unkou>? Unkou { get; set; }
+        public DbSet<AdomsModel.Unkoukei>? Unkoukei { get; set; }
+        public DbSet<AdomsModel.Vunkoukei>? Vunkoukei { get; set; }
+
+        public string DbPath { get; }
+
+        /// <summary>
+        /// The check and the message box run every time a Context is created, so each new context
+        /// warns again while the file is missing.
+        /// </summary>
+        public Context()
+        {
+            string exeFolderName;
+
+            //Debug時を取得して試用する
+            exeFolderName = System.IO.Directory.GetCurrentDirectory();
+
+            // The path comes from the current working directory, not the executable's folder, so
+            // launching the tool from another directory points at a different database file.
+            DbPath = exeFolderName + "\\adomsdb.sqlite3";
+            // When the file is missing, the user is warned but the path is kept as is. Opening a
+            // SQLite connection by default creates an empty file at that path instead of failing.
+            if (File.Exists(DbPath) == false)
+            {
+                MessageBox.Show("DBに接続できません", "セットアップして下さい", MessageBoxButton.OK, MessageBoxImage.Error);
+
+                DbPath = exeFolderName + "\\adomsdb.sqlite3";
+            }
+        }
+
+        /// <summary>
+        /// The path is used unquoted in the connection string, so a directory name containing a
+        /// semicolon would break it.
+        /// </summary>
+        protected override void OnConfiguring(DbContextOptionsBuilder options) => options.UseSqlite($"Data Source={DbPath}");
+
+        protected override void OnModelCreating(ModelBuilder modelBuilder)
+        {
+        }
+
+    }
+
+    //表の定義
+    public class Errorlist
+    {
+        /// <summary>
+        /// Errorlist repeats several Config columns by name (nm1, nm2, symbol, errornm, ihan,
+        /// doryoku), so its rows keep their values even if the Config row changes later.
+        /// </summary>
+        [Key]
+        public int erlistno { get; set; }
+        public string? uid { get; set; }
+        public System.Nullable<System.DateTime> hi { get; set; }
+        public System.Nullable<int> hino { get; set; }
+        public System.Nullable<int> configno { get; set; }
+        public string? nm1 { get; set; }
+        public string? nm2 { get; set; }
+
+        public string? symbol { get; set; }
+        public string? ww { get; set; }
+        public string? jnm { get; set; }
+        public string? unm { get; set; }
+        public string? kisanbi { get; set; }
+        public string? errornm { get; set; }
+        public string? ihan { get; set; }
+        public string? doryoku { get; set; }
+        public string? sthhmm { get; set; }
+        public string? errkbn { get; set; }
+        public System.Nullable<int> Sono { get; set; }
+        public string? nendo { get; set; }
+    }
+}
