@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using static Adoms.WriteConfigQ;
 using Microsoft.EntityFrameworkCore;
 using System.Data.SqlTypes;
 using static System.Net.Mime.MediaTypeNames;

@@ -11,7 +11,7 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Resources;
 using Typeref = System.Nullable<bool>;
-using Sw = AdomsModel.SizeWind;
+using AdomsModel = Adoms;
 
 namespace Adoms
 {
@@ -23,6 +23,26 @@ namespace Adoms
             // handlers are built only once.
             InitializeComponent();
         }
+
+        //画面の部品
+        private bool _contentLoaded;
+        internal MainWindow Wmain;
+        internal Button ButtonClose, ButtonRead, ButtonHantei, ButtonCsv, ButtonRun, ButtonTest, BtnPrev, BtnBlnk2,
+            BtnSoshiki, BtnKanri, BtnHelp, BUsetmae, BUsetone, BUsetato, BUwstart, BUwclear, btnBunQ, BtnDel, BtnCut,
+            BtnEdhhmmEd, BtnSthhmm30, BtnSthhmmAdd, BtnSthhmmDel, BtnEdhhmmSt, BtnEdhhmm30, BtnEdhhmmAdd,
+            BtnEdhhmmDel, BtnUpdate, BtnUpGAdd;
+        internal Label TBtype, TBjmtype, LBenddd, LBenddt, LbNo, LbSyuku1, LbSyuku2, LbSyuku3, LbSyuku4, LbSyuku5,
+            LbSyuku6, LBWPhakutuki2_1, LBWPhakutuki2_2, LBWPhakutuki2_3, LBWPhakutuki2_4, LblMsg;
+        internal TextBox TBUnm, TBuid, TBSosikinm, TBknm, TBjid, TBsono, TBkisanbi, Kno, Hi, kshhmm, Stmm, Edmm,
+            ODOst, ODOed, Rkm, Yamuriyu;
+        internal ComboBox CBbunsuu, SKinmu, Unkai, Jmkei, Syubet, Sthhmm, Edhhmm, Jiyuu, SStart, Syukuhaku, SBasyo,
+            CBoomune, SStartyoki, Yokiriyu, CmbPercent;
+        internal DatePicker DPstart, Sthi, Edhi, Shakuhist, Shakuhied;
+        internal DataGrid DGkinmu;
+        internal DataGridTextColumn DGTjm, odost, odoed, rkm, jiyuu;
+        internal WrapPanel WPhakutuki, WPhakutuki2, WPoomune2h, WPyamu;
+        internal Canvas CVone;
+        internal ScaleTransform CVXY;
 
         //画面の構築
         private void InitializeComponent()

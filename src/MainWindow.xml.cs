@@ -6,6 +6,7 @@ using Microsoft.Win32;
 using System.Diagnostics;
 using System.Windows.Controls;
 using ADOMS;
+using DRABERIX;
 
 namespace Adoms;
 public partial class MainWindow : Window

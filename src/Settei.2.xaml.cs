@@ -9,11 +9,9 @@ using System.Security.Principal;
 using ADOMS;
 using System.Windows;
 using System.Windows.Controls;
-using ADOMS.Data;
 using Button = System.Windows.Controls.Button;
 using TextBox = System.Windows.Controls.TextBox;
 using System.Windows.Automation;
-using ADOMS.Classes;
 
 namespace ADOMS
 {

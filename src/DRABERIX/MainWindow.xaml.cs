@@ -7,7 +7,7 @@ using Microsoft.EntityFrameworkCore;
 
 using System.Data;
 
-namespace Draberix
+namespace Adoms
 {
     /// <summary>
     /// Interaction logic for MainWindow.xaml
