@@ -23,6 +23,8 @@ namespace Adoms
         /// </summary>
         private void BRClick(object sender, RoutedEventArgs e)
         {
+            bool blnKeep = blnKeepErr;
+            blnKeepErr = false;
             //記録開始日、運転者が未入力なら処理を中断する
             //一旦、開始日は必須にする
             if (TBUnm.Text == "")
@@ -47,7 +49,7 @@ namespace Adoms
             }
 
             //エラーと判定の両方をクリアする
-            dtberror.Clear();
+            if (!blnKeep) dtberror.Clear();
             dthantei.Clear();
 
             /**********************************************************************************************************計算開始*/

@@ -217,7 +217,7 @@ namespace Adoms
                         }
                         // Only overnight records with a departure date qualify as an overnight
                         // trip; every other 始業 record marks the row 宿長NG.
-                        if (dr_k["事由"].ToString() == strSyukuhaku && dr_k["出発日"].ToString() != "" && dr_k["出発日"].ToString() != "帰着日")
+                        if (dr_k["事由"].ToString() == strSyukuhaku && dr_k["出発日"].ToString() != "" && dr_k["出発日"].ToString() != dr_k["帰着日"].ToString())
                         {
                             int iDis = 0;
                             // An empty distance counts as 0 km and so fails the 450 km test.

@@ -252,9 +252,6 @@ namespace Adoms
                     }
                     lbuf = lib.LookupConfig(205);
                     bufhmin = int.Parse(lbuf[17]);
-                    bufhmin = bufhmin * 60;
-                    // The count chk0 is compared with the config 205 value after it has been
-                    // multiplied by 60.
                     if (chk0 > bufhmin)
                     {
                         strMK = lbuf[15];

@@ -520,6 +520,9 @@ namespace Adoms
             }
         }
 
+        //更新からButtonRunを押す時は、連続運転などのチェックで追加したエラーを消さない
+        bool blnKeepErr = false;
+
         /// <summary>
         /// Updateボタンクリック
         /// </summary>
@@ -597,6 +600,7 @@ namespace Adoms
             }
             // The rest of the update runs by clicking ButtonRun through its automation peer, after
             // all checks have filled dtberror.
+            blnKeepErr = true;
             provider.Invoke();
         }
 

@@ -368,9 +368,7 @@ namespace Adoms
 
 			foreach (DataRow dr in dtk.Select("日付 = '" + dtwk.ToString("yyyy/MM/dd") + "' AND 運行 = '" + stbUnkai + "'", "日付,開始分"))
 			{
-				// Joined with ||, this test holds for every value, so every row reaches the reason
-				// check.
-				if (dr["種別"].ToString() != "始業" || dr["種別"].ToString() != "終業" || dr["種別"].ToString() != "出庫" || dr["種別"].ToString() != "帰庫")
+				if (dr["種別"].ToString() != "始業" && dr["種別"].ToString() != "終業" && dr["種別"].ToString() != "出庫" && dr["種別"].ToString() != "帰庫")
 				{
 					if (dr["事由"].ToString() == strYoki)
 					{

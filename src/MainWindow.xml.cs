@@ -241,22 +241,22 @@ public partial class MainWindow : Window
             }
             else if (intEdWk < 3 * 60 * 24)
             {
-                intEdD1 = 1 * 60 * 24;
+                intEdD1 = 0;
                 intEdD2 = 1 * 60 * 24;
                 intEdD3 = intEdWk - (2 * 60 * 24);
             }
             else
             {
-                intEdD1 = 1 * 60 * 24;
+                intEdD1 = 0;
                 intEdD2 = 1 * 60 * 24;
-                intEdD3 = intEdWk - (3 * 60 * 24);
+                intEdD3 = 1 * 60 * 24;
             }
         }
         else if (intStWk < 3 * 60 * 24)
         {
             intStD1 = 0;
-            intStD2 = intStWk - (2 * 60 * 24);
-            intStD3 = 0;
+            intStD2 = 0;
+            intStD3 = intStWk - (2 * 60 * 24);
             // 終了時間 0-0 とわける
             if (intEdWk < 1 * 60 * 24)
             {
@@ -272,22 +272,22 @@ public partial class MainWindow : Window
             }
             else if (intEdWk < 3 * 60 * 24)
             {
-                intEdD1 = 1 * 60 * 24;
-                intEdD2 = 1 * 60 * 24;
+                intEdD1 = 0;
+                intEdD2 = 0;
                 intEdD3 = intEdWk - (2 * 60 * 24);
             }
             else
             {
-                intEdD1 = 1 * 60 * 24;
-                intEdD2 = 1 * 60 * 24;
-                intEdD3 = intEdWk - (3 * 60 * 24);
+                intEdD1 = 0;
+                intEdD2 = 0;
+                intEdD3 = 1 * 60 * 24;
             }
         }
         else
         {
             intStD1 = 0;
             intStD2 = 0;
-            intStD3 = intStWk - (2 * 60 * 24);
+            intStD3 = 0;
             // 終了時間 0-0 とわける
             if (intEdWk < 1 * 60 * 24)
             {
@@ -309,9 +309,9 @@ public partial class MainWindow : Window
             }
             else
             {
-                intEdD1 = 1 * 60 * 24;
-                intEdD2 = 1 * 60 * 24;
-                intEdD3 = intEdWk - (2 * 60 * 24);
+                intEdD1 = 0;
+                intEdD2 = 0;
+                intEdD3 = 0;
             }
         }
 
@@ -355,12 +355,12 @@ public partial class MainWindow : Window
             case 3:
                 LineTimeKy2(intStD1, intEdD1, 120 + intStPos);
                 LineTimeKy2(intStD2, intEdD2, 270 + intStPos);
-                LineTimeKy2(intStD3, intEdD3, 540 + intStPos);
+                LineTimeKy2(intStD3, intEdD3, 420 + intStPos);
                 break;
             case 4:
                 LineTimeKy(intStD1, intEdD1, 130 + intStPos);
                 LineTimeKy(intStD2, intEdD2, 280 + intStPos);
-                LineTimeKy(intStD3, intEdD3, 550 + intStPos);
+                LineTimeKy(intStD3, intEdD3, 430 + intStPos);
                 break;
         }
     }
@@ -407,7 +407,11 @@ public partial class MainWindow : Window
 
     private void CmbPercent_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
-
+        // 選んだ倍率（50%～200%）でグラフを拡大・縮小する
+        if (CmbPercent.SelectedItem is string strPercent)
+        {
+            CVXY.ScaleX = CVXY.ScaleY = int.Parse(strPercent.TrimEnd('%')) / 100.0;
+        }
     }
 
     // 選択終了

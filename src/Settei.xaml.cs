@@ -44,7 +44,7 @@ namespace ADOMS
             // to that view take effect on the displayed list.
             var collectionView = System.Windows.Data.CollectionViewSource.GetDefaultView(this.tbSoshiki);
             TBSosikinm.DataContext = collectionView;
-            collectionView.SortDescriptions.Add(new System.ComponentModel.SortDescription("運転者名", System.ComponentModel.ListSortDirection.Ascending));
+            collectionView.SortDescriptions.Add(new System.ComponentModel.SortDescription("会社名", System.ComponentModel.ListSortDirection.Ascending));
             // The company list is loaded here, so SetSosiki filters on strTypeMode as it stands at
             // this point, before the reassignment further down.
             this.SetSosiki();
@@ -54,7 +54,7 @@ namespace ADOMS
             LBuntensya.DataContext = this.CreateUntensya();
             var collectionView1 = System.Windows.Data.CollectionViewSource.GetDefaultView(this.tbUntensya);
             LBuntensya.DataContext = collectionView1;
-            collectionView1.SortDescriptions.Add(new System.ComponentModel.SortDescription("会社名", System.ComponentModel.ListSortDirection.Ascending));
+            collectionView1.SortDescriptions.Add(new System.ComponentModel.SortDescription("運転者名", System.ComponentModel.ListSortDirection.Ascending));
             // On first load TBsono is normally still empty, which makes SetUntensya return without
             // touching the table.
             this.SetUntensya();

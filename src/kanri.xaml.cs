@@ -72,7 +72,7 @@ public partial class Kanri : Window
         // view. The position-based key lookup relies on that sort matching the query's order.
         System.ComponentModel.ICollectionView cbSoshiki = CollectionViewSource.GetDefaultView(tbSoshiki);
         LB1.DataContext = cbSoshiki;
-        cbSoshiki.SortDescriptions.Add(new System.ComponentModel.SortDescription("会社名", System.ComponentModel.ListSortDirection.Ascending));
+        cbSoshiki.SortDescriptions.Add(new System.ComponentModel.SortDescription("事業場名", System.ComponentModel.ListSortDirection.Ascending));
         LB1_SelectionChanged_Run();
 
         //運転者  データグリッドの設定
