@@ -88,6 +88,7 @@ namespace ADOMS
                     dtrerr["運行"] = item.hino;
 
                     dtrerr["事業場名"] = item.jnm;
+                    dtrerr["運転者ID"] = item.uid;
                     dtrerr["運転者名"] = item.unm;
                     dtrerr["発生年度"] = item.nendo;
                     dtberror.Rows.Add(dtrerr);

@@ -598,10 +598,8 @@ namespace ADOMS
                                     {
                                         if (rhantei["乗務形態"].ToString() == "車庫待ち日勤")
                                         {
-                                            // This reads 拘束時間Wなし from the driver row r, not from
-                                            // the day row rhantei. Values are minutes from
-                                            // lib.CalcTPosM; 960 is 16 hours.
-                                            if (lib.CalcTPosM(r["拘束時間Wなし"].ToString()) > 960)
+                                            // Values are minutes from lib.CalcTPosM; 960 is 16 hours.
+                                            if (lib.CalcTPosM(rhantei["拘束時間Wなし"].ToString()) > 960)
                                             {
                                                 nak318++;
                                             }
@@ -633,7 +631,7 @@ namespace ADOMS
                                             // Looks up the shift before and the shift after this
                                             // date. A missing record or an empty field 9 counts as
                                             // 0 minutes, which pulls both averages down.
-                                            str635 = lib.LookupUnkoukeiKs(this.TBuid.Text, dupymd, "前");
+                                            str635 = lib.LookupUnkoukeiKs(r["運転者ID"].ToString(), dupymd, "前");
                                             if ((str635[0] == null) || (str635[0] == ""))
                                             {
                                                 thisTUZen = 0;
@@ -647,7 +645,7 @@ namespace ADOMS
                                                 thisTUZen = lib.CalcTPosM(str635[9]);
                                             }
 
-                                            str635 = lib.LookupUnkoukeiKs(this.TBuid.Text, dupymd, "後");
+                                            str635 = lib.LookupUnkoukeiKs(r["運転者ID"].ToString(), dupymd, "後");
                                             if ((str635[0] == null) || (str635[0] == ""))
                                             {
                                                 thisTUGo = 0;

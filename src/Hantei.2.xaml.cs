@@ -204,8 +204,7 @@ namespace ADOMS
                 worksheet.Range("A" + i.ToString() + ":D" + i.ToString()).Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
 
                 // The values in this block come from class fields (intKs0, intUn4, intUSYUHe and
-                // so on). They must already be computed before this method runs, because nothing
-                // here sets them.
+                // so on). MainWindow's ButtonHantei_Click sets them from its last 更新 (BRClick) run.
                 worksheet.Cell("E" + i.ToString()).Value = intKs0.ToString();
                 worksheet.Cell("E" + i.ToString()).Style.Font.SetBold(false).Font.SetFontSize(12);
                 worksheet.Cell("E" + i.ToString()).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
@@ -1460,7 +1459,7 @@ namespace ADOMS
                 // date, the row written last is the one with the lowest hino, and it overwrites
                 // the cell.
                 Vunkoukeis = ent.Vunkoukei
-                    .Where(t => t.sono.Equals(TBsono) && t.hi >= dtWkStMae && t.hi <= dtWkStAto)
+                    .Where(t => t.sono.Equals(TBsono.Text) && t.hi >= dtWkStMae && t.hi <= dtWkStAto)
                     .OrderByDescending(t => t.vuntensya_unm)
                     .ThenByDescending(t => t.hi)
                     .ThenByDescending(t => t.hino)

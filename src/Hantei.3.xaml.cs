@@ -360,7 +360,7 @@ namespace ADOMS
                 ent = new Adoms.Context();
 
                 Errorlists = ent.Errorlist
-                .Where(t => t.Sono.Equals(strSono) && t.nendo.Equals(strNendo) && t.errkbn.Equals("Y"))
+                .Where(t => t.Sono.Equals(int.Parse(strSono)) && t.nendo.Equals(strNendo) && t.errkbn.Equals("Y"))
                 .ToList();
 
                 ent.RemoveRange(Errorlists);
@@ -528,7 +528,7 @@ namespace ADOMS
                         if ((h4 + h4x) / 2 > iKijunH)
                         {
                             lib.InsertErrorlist("Y", WRdr1["運転者ID"].ToString(), dt1, strNendo, 20, TBsono.Text,
-                                        1, "×", "", TBSosikinm.Text, WRdr1["運転者名"].ToString(), TBkisanbi.Text);
+                                        1, "×", "", TBSosikinm.Text, WRdr1["運転者名"].ToString(), TBkisanbi.Text, "", "");
                         }
                         // The next block starts the day after the old end, not at the row that
                         // closed it. A gap of more than two weeks with no rows makes later blocks
@@ -636,7 +636,7 @@ namespace ADOMS
                         if (iRoudou / 4 > iKijyun)
                         {
                             lib.InsertErrorlist("Y", WRdr1["運転者ID"].ToString(), dt12, strNendo, 150, TBsono.Text,
-                                        1, "×", "", TBSosikinm.Text, WRdr1["運転者名"].ToString(), TBkisanbi.Text);
+                                        1, "×", "", TBSosikinm.Text, WRdr1["運転者名"].ToString(), TBkisanbi.Text, "", "");
                         }
                         shu += 1;
                         WkSt2 = WkEx2.AddDays(1);
@@ -660,13 +660,11 @@ namespace ADOMS
                                 1, "×", "", TBSosikinm.Text, TBUnm.Text, TBkisanbi.Text, "", "44時間以内の延長は、2,080時間/年");
                     }
 
-                    // More than four windows over the normal weekly limit log the same code 121
-                    // entry as the yearly total. When both limits are exceeded, two identical rows
-                    // are written.
+                    // More than four windows over the normal weekly limit log code 122.
                     if (ict44 > 4)
                     {
-                        lib.InsertErrorlist("Y", TBuid.Text, dt12, strNendo, 121, TBsono.Text,
-                                    1, "×", "", TBSosikinm.Text, TBUnm.Text, TBkisanbi.Text, "", "44時間以内の延長は、2,080時間/年");
+                        lib.InsertErrorlist("Y", TBuid.Text, dt12, strNendo, 122, TBsono.Text,
+                                    1, "×", "", TBSosikinm.Text, TBUnm.Text, TBkisanbi.Text, "", "44時間以内の延長は、4回まで");
                     }
                 }
             }

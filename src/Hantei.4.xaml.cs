@@ -620,10 +620,9 @@ namespace ADOMS
                     }
                     else
                     {
-                        // Adds the excluded minutes back into the running restraint total. An
-                        // empty 除外分 would make int.Parse throw. The null check does not catch
-                        // DBNull, because a DataRow returns DBNull, not null, for a missing value.
-                        if (dr["除外分"] == null) dr["除外分"] = "0";
+                        // Adds the excluded minutes back into the running restraint total. A
+                        // blank or DBNull 除外分 is first replaced with "0" so the parse succeeds.
+                        if (dr["除外分"].ToString() == "") dr["除外分"] = "0";
                         // Example: a restraint of "10:30" gives 630 minutes, and with 除外分 "15" the
                         // total rises by 645.
                         iMHNK = iMHNK + lib.CalcTPosM(dr["拘束時間Wなし"].ToString()) + int.Parse(dr["除外分"].ToString());

@@ -419,7 +419,7 @@ namespace ADOMS
                     }
                     else
                     {
-                        if (dr["除外分"] == null)
+                        if (dr["除外分"].ToString() == "")
                         {
                             dr["除外分"] = "0";
                         }

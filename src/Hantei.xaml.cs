@@ -163,39 +163,39 @@ namespace ADOMS
         List<Errorlist> Errorlists { get; set; }
         DataTable dtuntensya = new DataTable();
 
-        int intKs0;
-        int intKs15;
-        int intKsW;
-        int intQs9; //休憩
-        int intQs; //拘束
-        int intBkNaka; //拘束８，５
-        int intBkGo;   //拘束１２，９
-        int intFeQs;
-        int intFeGs;
-        int intUn4;
-        string strKnmuBnQCHK = "";
-        int intKnmuAll;
-        int intKnmuBnQ;
-        int intU2He9;
-        string strUSYUHeCHK = "";
+        internal int intKs0;
+        internal int intKs15;
+        internal int intKsW;
+        internal int intQs9; //休憩
+        internal int intQs; //拘束
+        internal int intBkNaka; //拘束８，５
+        internal int intBkGo;   //拘束１２，９
+        internal int intFeQs;
+        internal int intFeGs;
+        internal int intUn4;
+        internal string strKnmuBnQCHK = "";
+        internal int intKnmuAll;
+        internal int intKnmuBnQ;
+        internal int intU2He9;
+        internal string strUSYUHeCHK = "";
         int intUSYU1Go;
         int intUSYU2Go;
-        int intUSYUHe;
-        int intUSYUHeCHKSuu;
-        int intRenUnYamuKen;
-        int intYokiKen;
-        int inthakuKen;
+        internal int intUSYUHe;
+        internal int intUSYUHeCHKSuu;
+        internal int intRenUnYamuKen;
+        internal int intYokiKen;
+        internal int inthakuKen;
         int inthakuSt;
         int inthaku1;
         int inthaku1Max;
-        int intKakuErr;
+        internal int intKakuErr;
         string strRiyuu = "";
-        int intKakuKaminSuu;
-        int intKakuKaminKsTm;
+        internal int intKakuKaminSuu;
+        internal int intKakuKaminKsTm;
         int intKakuYakanSuu;
-        string stKakuYakanErr = "";
+        internal string stKakuYakanErr = "";
         int intKakuKousokuTm;
-        string strKakuKsTmErr = "";
+        internal string strKakuKsTmErr = "";
 
         string strDownPath = "";
 

@@ -444,6 +444,13 @@ public partial class MainWindow : Window
             TBkisanbi.Text,
             TBuid.Text,
             strTypeMode);
+        // 集計表の集計値は、最後の更新（BRClick）で求めた値を渡す
+        frm.intKs0 = intKs0; frm.intUn4 = intUn4; frm.intUSYUHe = intUSYUHe; frm.strUSYUHeCHK = strUSYUHeCHK; frm.intRenUnYamuKen = intRenUnYamuKen;
+        frm.intQs = intQs; frm.intU2He9 = intU2He9; frm.intKnmuAll = intKnmuAll; frm.intYokiKen = intYokiKen;
+        frm.intUSYUHeCHKSuu = intUSYUHeCHKSuu; frm.intKnmuBnQ = intKnmuBnQ; frm.strKnmuBnQCHK = strKnmuBnQCHK; frm.inthakuKen = inthakuKen;
+        frm.intKakuErr = intKakuErr; frm.intKakuKaminSuu = intKakuKaminSuu; frm.stKakuYakanErr = stKakuYakanErr;
+        frm.intKakuKaminKsTm = intKakuKaminKsTm; frm.strKakuKsTmErr = strKakuKsTmErr;
+        frm.intKs15 = intKs15; frm.intKsW = intKsW; frm.intQs9 = intQs9; frm.intBkNaka = intBkNaka; frm.intBkGo = intBkGo; frm.intFeQs = intFeQs; frm.intFeGs = intFeGs;
         
         frm.ShowDialog();
     }
