@@ -68,6 +68,8 @@ namespace Adoms
             intKnmuAll = 0;
             intKnmuBnQ = 0;
             strKnmuBnQCHK = "";
+            intRenUnYamuKen = 0;
+            intYokiKen = 0;
             DTHANTEI_New();
 
             //運行計算
