@@ -1911,6 +1911,233 @@ namespace ADOMS
            
         }
 
+        /// <summary>
+        /// 違反・努力義務明細表（トラック・バス用）を作成し、TBoutdir のフォルダに .xlsx で保存する。
+        /// 表の形・列・シート名・ファイル名はタクシー用の PrintErrorMG_tk と同じ。10行目からの明細は、
+        /// トラック・バスの判定（MainWindow の DTHANTEI_New・BRClick ほか）がエラー区分 "M" で日ごとに
+        /// 書く設定Noを番号順に1行ずつ並べ、G～AK の各日にはその日の最後の記録の記号を出す。
+        /// 期間の末日に書かれる 29・39・40・46 と、設定行のない 99、52週の設定行を借りる 121（おおむね２時間）は載せない。
+        /// </summary>
+        private void PrintErrorMG()
+        {
+
+            // 必須項目の確認。PrintErrorMG_tk と同じ順で、最初の空欄だけを知らせて終わる。
+            if (TBUnm.Text == "")
+            {
+                MessageBox.Show("運転者を入力して下さい", "警告", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
+            if (TBSosikinm.Text == "")
+            {
+                MessageBox.Show("会社名を入力して下さい", "警告", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
+            if (TBmst.Text == "")
+            {
+                MessageBox.Show("開始日を入力して下さい", "警告", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
+            if (TBmed.Text == "")
+            {
+                MessageBox.Show("終了日を入力して下さい", "警告", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
+
+            // 日の枠は 1～31 を使う（0 は使わない）。ColAry[i] が枠 i の列（G～AK）。
+            DateTime[] DTary = new DateTime[32];
+            string[] DTary31 = new string[32];
+            string[] DTary3 = new string[32];
+            string[] ColAry = new[] { "" , "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S", "T", "U", "V", "W", "X", "Y", "Z", "AA", "AB", "AC", "AD", "AE", "AF", "AG", "AH", "AI", "AJ", "AK" };
+
+            // トラック・バスの日ごとの判定項目（設定No）。この順に 10行目から並ぶ。
+            int[] ItAry = new[] { 7, 9, 10, 11, 12, 13, 14, 15, 16, 19, 21, 22, 23, 24, 25, 26, 27, 28, 30, 31, 32, 33, 34, 35, 36, 37, 38, 41, 42, 43, 44, 45, 47 };
+
+            // 開始日から31枠を埋める。終了日を過ぎた枠は日付だけ持ち、日・曜日の表示は空にする。
+            DateTime stDT = DateTime.Parse(TBmst.Text);
+            DateTime edDT = DateTime.Parse(TBmed.Text);
+            for (int i = 1; i <= 31; i++)
+            {
+                DTary[i] = stDT;
+                if (stDT <= edDT)
+                {
+                    DTary31[i] = stDT.ToString("dd");
+                    DTary3[i] = stDT.ToString("ddd");
+                }
+                else
+                {
+                    DTary31[i] = "";
+                    DTary3[i] = "";
+                }
+                stDT = stDT.AddDays(1);
+            }
+
+            try
+            {
+
+                var workbook = new XLWorkbook();
+                var ws1 = workbook.Worksheets.Add("違反・努力義務明細表");
+                int cRow = 0, erow = 0;
+
+                ws1.PageSetup.PaperSize = XLPaperSize.A4Paper;
+                ws1.PageSetup.PageOrientation = XLPageOrientation.Landscape;
+                ws1.PageSetup.Margins.Left = 0.5;
+                ws1.PageSetup.Margins.Right = 0.5;
+
+                ws1.PageSetup.Header.Center.AddText("違反・努力義務明細表", XLHFOccurrence.AllPages);
+                ws1.PageSetup.Header.Left.AddText("&P/&N", XLHFOccurrence.AllPages);
+                ws1.PageSetup.Header.Right.AddText("&D &T", XLHFOccurrence.AllPages);
+
+                ws1.Style.Font.FontName = "Meiryo UI";
+
+                ws1.ShowGridLines = false;
+                ws1.Column("A").Width = 5.2;
+                ws1.Column("B").Width = 25.2;
+                ws1.Column("C").Width = 10.2;
+                ws1.Column("D").Width = 52.2;
+                ws1.Column("E").Width = 14.2;
+                ws1.Column("F").Width = 14.2;
+                ws1.Columns("G:AM").Width = 5.2;
+                ws1.Columns("AN:AZ").Width = 14.2;
+
+                // 1行目　表題・年月・作成日時
+                cRow = 1;
+
+                ws1.Cell("B" + cRow.ToString()).Value = "違反・努力義務個人明細表";
+                ws1.Cell("B" + cRow.ToString()).Style.Font.SetBold(false).Font.SetFontSize(16);
+
+                ws1.Cell("G" + cRow.ToString()).Value = TBmst.Text.Substring(0, 4) + " 年 " + TBmst.Text.Substring(5, 2) + "月";
+                ws1.Cell("G" + cRow.ToString()).Style.Font.SetBold(false).Font.SetFontSize(16);
+
+                ws1.Cell("AH" + cRow.ToString()).Value = DateTime.Now.ToString("yyyy/MM/dd HH:mm");
+                ws1.Cell("AH" + cRow.ToString()).Style.Font.SetBold(false).Font.SetFontSize(11);
+                ws1.Cell("AH" + cRow.ToString()).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Right;
+
+                // 3～5行目　事業場・氏名・起算日（見出しは B:C 結合、値は D）
+                string[] InfoNm = new[] { "事業場", "氏名", "起算日" };
+                string[] InfoVal = new[] { TBSosikinm.Text, TBUnm.Text, TBkisanbi.Text };
+                for (int j = 0; j < 3; j++)
+                {
+                    cRow = 3 + j;
+                    ws1.Cell("B" + cRow.ToString()).Value = InfoNm[j];
+                    ws1.Cell("B" + cRow.ToString()).Style.Font.SetBold(false).Font.SetFontSize(12);
+                    ws1.Cell("B" + cRow.ToString()).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
+                    ws1.Range(("B" + cRow.ToString() + ":" + "C" + cRow.ToString())).Merge();
+                    ws1.Range(("B" + cRow.ToString() + ":" + "C" + cRow.ToString())).Style.Fill.BackgroundColor = XLColor.WhiteSmoke;
+                    ws1.Range(("B" + cRow.ToString() + ":" + "C" + cRow.ToString())).Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
+
+                    ws1.Cell("D" + cRow.ToString()).Value = InfoVal[j];
+                    ws1.Cell("D" + cRow.ToString()).Style.Font.SetBold(false).Font.SetFontSize(12);
+                    ws1.Cell("D" + cRow.ToString()).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
+                    ws1.Range(("D" + cRow.ToString() + ":" + "D" + cRow.ToString())).Merge();
+                    ws1.Range(("D" + cRow.ToString() + ":" + "D" + cRow.ToString())).Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
+                }
+
+                // 8・9行目　見出し。A～F は2行結合（項目は B:C）、G～AK は8行目に日、9行目に曜日。
+                cRow = 8;
+                erow = cRow + 1;
+                string[] HdSt = new[] { "A", "B", "D", "E", "F" };
+                string[] HdEd = new[] { "A", "C", "D", "E", "F" };
+                string[] HdNm = new[] { "No.", "項目", "違反内容", "違反", "努力義務" };
+                for (int j = 0; j < 5; j++)
+                {
+                    ws1.Cell(HdSt[j] + cRow.ToString()).Value = HdNm[j];
+                    ws1.Cell(HdSt[j] + cRow.ToString()).Style.Font.SetBold(false).Font.SetFontSize(12);
+                    ws1.Cell(HdSt[j] + cRow.ToString()).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
+                    ws1.Cell(HdSt[j] + cRow.ToString()).Style.Alignment.Vertical = XLAlignmentVerticalValues.Center;
+                    ws1.Range((HdSt[j] + cRow.ToString() + ":" + HdEd[j] + erow.ToString())).Merge();
+                    ws1.Range((HdSt[j] + cRow.ToString() + ":" + HdEd[j] + erow.ToString())).Style.Fill.BackgroundColor = XLColor.WhiteSmoke;
+                    ws1.Range((HdSt[j] + cRow.ToString() + ":" + HdEd[j] + erow.ToString())).Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
+                }
+
+                for (int r = 0; r < 2; r++)
+                {
+                    cRow = 8 + r;
+                    erow = cRow;
+                    for (int i = 1; i <= 31; i++)
+                    {
+                        ws1.Cell(ColAry[i] + cRow.ToString()).Value = (r == 0 ? DTary31[i] : DTary3[i]);
+                        ws1.Cell(ColAry[i] + cRow.ToString()).Style.Font.SetBold(false).Font.SetFontSize(12);
+                        ws1.Cell(ColAry[i] + cRow.ToString()).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
+                        ws1.Cell(ColAry[i] + cRow.ToString()).Style.Alignment.Vertical = XLAlignmentVerticalValues.Center;
+                        ws1.Range((ColAry[i] + cRow.ToString() + ":" + ColAry[i] + erow.ToString())).Merge();
+                        ws1.Range((ColAry[i] + cRow.ToString() + ":" + ColAry[i] + erow.ToString())).Style.Fill.BackgroundColor = XLColor.Gainsboro;
+                        ws1.Range((ColAry[i] + cRow.ToString() + ":" + ColAry[i] + erow.ToString())).Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
+                    }
+                }
+
+                // 10行目から明細。設定の s[0]→A(No.)、s[1]→B、s[2]→C、s[5]→D(違反内容)、s[6]→E(違反)、s[7]→F(努力義務)。
+                string[] ItCol = new[] { "A", "B", "C", "D", "E", "F" };
+                int[] ItIdx = new[] { 0, 1, 2, 5, 6, 7 };
+                XLAlignmentHorizontalValues[] ItAlign = new[] { XLAlignmentHorizontalValues.Center, XLAlignmentHorizontalValues.Left, XLAlignmentHorizontalValues.Center,
+                                                                XLAlignmentHorizontalValues.Left, XLAlignmentHorizontalValues.Center, XLAlignmentHorizontalValues.Center };
+                string[] s = new string[32];
+                foreach (int itno in ItAry)
+                {
+                    cRow++;
+                    erow = cRow;
+                    s = lib.LookupConfig(itno);
+
+                    for (int j = 0; j < 6; j++)
+                    {
+                        ws1.Cell(ItCol[j] + cRow.ToString()).Value = s[ItIdx[j]];
+                        ws1.Cell(ItCol[j] + cRow.ToString()).Style.Font.SetBold(false).Font.SetFontSize(12);
+                        ws1.Cell(ItCol[j] + cRow.ToString()).Style.Alignment.Horizontal = ItAlign[j];
+                        ws1.Cell(ItCol[j] + cRow.ToString()).Style.Alignment.Vertical = XLAlignmentVerticalValues.Center;
+                        ws1.Range((ItCol[j] + cRow.ToString() + ":" + ItCol[j] + erow.ToString())).Merge();
+                        ws1.Range((ItCol[j] + cRow.ToString() + ":" + ItCol[j] + erow.ToString())).Style.Fill.BackgroundColor = XLColor.WhiteSmoke;
+                        ws1.Range((ItCol[j] + cRow.ToString() + ":" + ItCol[j] + erow.ToString())).Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
+                    }
+
+                    // 各日は空の枠を書いてから、その日の記録を発生日・発生時刻順に上書きする（最後の記録の記号が残る）。
+                    for (int i = 1; i <= 31; i++)
+                    {
+                        ws1.Cell(ColAry[i] + cRow.ToString()).Value = "";
+                        ws1.Cell(ColAry[i] + cRow.ToString()).Style.Font.SetBold(false).Font.SetFontSize(12);
+                        ws1.Cell(ColAry[i] + cRow.ToString()).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
+                        ws1.Cell(ColAry[i] + cRow.ToString()).Style.Alignment.Vertical = XLAlignmentVerticalValues.Center;
+                        ws1.Range((ColAry[i] + cRow.ToString() + ":" + ColAry[i] + erow.ToString())).Merge();
+                        ws1.Range((ColAry[i] + cRow.ToString() + ":" + ColAry[i] + erow.ToString())).Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
+                        foreach (DataRow dr in dtberror.Select(("configno = '" + itno.ToString() + "' and 発生日 = '" + DTary[i].ToString("yyyy/MM/dd") + "'"), "発生日,発生時刻"))
+                        {
+                            ws1.Cell(ColAry[i] + cRow.ToString()).Value = dr["symbol"].ToString();
+                        }
+                    }
+                }
+
+
+                var bmso = new MemoryStream();
+
+
+                try
+                {
+                    workbook.SaveAs(bmso);
+
+                    string sFilename = "違反・努力義務明細表_" + TBUnm.Text + "_" + DateTime.Now.ToString("yyyyMMdd") + ".xlsx";
+                    string stPath = TBoutdir.Text;
+                    if (stPath.EndsWith(@"\") == false)
+                    {
+                        stPath = stPath + @"\";
+                        TBoutdir.Text = stPath;
+                    }
+
+                    workbook.SaveAs(stPath + sFilename);
+                    MessageBox.Show("ダウンロードフォルダーに保存しました。 " + sFilename, "お知らせ", MessageBoxButton.OK, MessageBoxImage.Information);
+                }
+                finally
+                {
+                    if (bmso != null)
+                        bmso.Dispose();
+                }
+
+            }
+            catch(Exception ex)
+            {
+                MessageBox.Show(ex.Message, "作成できません", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+            return;
+
+        }
+
 
     }
 
