@@ -2587,9 +2587,7 @@ namespace Adoms
             int IT = 0;
             sMsg = lib.LookupConfig(8);
             IT = int.Parse(sMsg[17]) * 60;
-            // This filter matches the full-width "１人" only. Rows whose 乗務形態 is the ASCII "1人"
-            // tested above are not selected by these passes.
-            foreach (DataRow dr in dthantei.Select("乗務形態 = '１人'", "通番"))
+            foreach (DataRow dr in dthantei.Select("乗務形態 = '1人'", "通番"))
             {
                 // Overnight long-distance days were judged above, so they are left out of these
                 // single-driver passes.
@@ -2621,7 +2619,7 @@ namespace Adoms
             int intLimit = 60 * 14;
             int sttmhenka14 = 0;
             DateTime Titluu = DateTime.Now;
-            foreach (DataRow dr in dthantei.Select("乗務形態 = '１人'", "通番"))
+            foreach (DataRow dr in dthantei.Select("乗務形態 = '1人'", "通番"))
             {
                 if (((dr["宿長日"].ToString() == "") || (dr["宿長運行"].ToString() == "")))
                 {
@@ -2683,7 +2681,7 @@ namespace Adoms
                 intLimit = 60 * 14;
                 sttmhenka14 = 0;
                 Titluu = DateTime.Now;
-                foreach (DataRow dr in dthantei.Select("乗務形態 = '１人'", "通番"))
+                foreach (DataRow dr in dthantei.Select("乗務形態 = '1人'", "通番"))
                 {
                     if (((dr["宿長日"].ToString() == "") || (dr["宿長運行"].ToString() == "")))
                     {
@@ -2745,7 +2743,7 @@ namespace Adoms
 
             sMsg = lib.LookupConfig(11);
             intV = int.Parse(sMsg[17]) * 60;
-            foreach (DataRow dr in dthantei.Select("乗務形態 = '１人'", "通番"))
+            foreach (DataRow dr in dthantei.Select("乗務形態 = '1人'", "通番"))
             {
                 if (((dr["宿長日"].ToString() == "") || (dr["宿長運行"].ToString() == "")))
                 {
