@@ -64,5 +64,27 @@ namespace Adoms.Tests
             Assert.Equal(("2024/04/01", "1"), lib.GetKisanw4st("2024/04/01", "2024/03/01"));
             Assert.Equal("2024/05/26", lib.GetKisanw4ed("2024/04/29"));
         }
+
+        //拘束時間から休憩を引いた時間
+        [Fact]
+        public void 拘束から休憩を引く()
+        {
+            Assert.Equal("12:00", lib.CalcRdTM("13:00", "01:00", ""));
+            Assert.Equal("24:00", lib.CalcRdTM("25:30", "01:00", "00:30"));
+            Assert.Equal("00:00", lib.CalcRdTM("01:00", "02:00", ""));
+            Assert.Equal("", lib.CalcRdTM("", "01:00", ""));
+        }
+
+        //起算日の入力（MMDD, M, MM, MM/DD）
+        [Fact]
+        public void 起算日の入力()
+        {
+            Assert.Equal(new[] { "0", "04/01", "1" }, lib.setKisanbi("0401")[0..3]);
+            Assert.Equal("04/01", lib.setKisanbi("4")[1]);
+            Assert.Equal(new[] { "0", "04/16", "16" }, lib.setKisanbi("04/16")[0..3]);
+            Assert.Equal("ERROR", lib.setKisanbi("13")[0]);
+            Assert.Equal("ERROR", lib.setKisanbi("0431")[0]);
+            Assert.Equal("ERROR", lib.setKisanbi("4月")[0]);
+        }
     }
 }
