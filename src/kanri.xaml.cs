@@ -68,11 +68,10 @@ public partial class Kanri : Window
 
         //組織  データグリッドの設定
         LB1.DataContext = CreateSoshiki();
-        // Each list binds to the default view of its DataTable, and the sort is applied to that
-        // view. The position-based key lookup relies on that sort matching the query's order.
+        // 一覧は読込順（問合せの名前順）のまま表示する。SelectedIndex を key（読込順）で引くので、
+        // 画面側で並べ替えない（カルチャ順の並べ替えは SQLite の順と異なり、別の行を引いてしまう）
         System.ComponentModel.ICollectionView cbSoshiki = CollectionViewSource.GetDefaultView(tbSoshiki);
         LB1.DataContext = cbSoshiki;
-        cbSoshiki.SortDescriptions.Add(new System.ComponentModel.SortDescription("事業場名", System.ComponentModel.ListSortDirection.Ascending));
         LB1_SelectionChanged_Run();
 
         //運転者  データグリッドの設定
@@ -80,7 +79,6 @@ public partial class Kanri : Window
         LB2.DataContext = CreateVuntensya();
         System.ComponentModel.ICollectionView cbVuntensya = CollectionViewSource.GetDefaultView(tbVuntensya);
         LB2.DataContext = cbVuntensya;
-        cbVuntensya.SortDescriptions.Add(new System.ComponentModel.SortDescription("運転者名", System.ComponentModel.ListSortDirection.Ascending));
 
         //運行  データグリッドの設定
         tbUnkou.Clear();
@@ -385,6 +383,8 @@ public partial class Kanri : Window
         {
             // Overwrite is true, so the current database is replaced without a copy of it being
             // kept.
+            // 接続プールが開いたままのファイルは上書きできないので、先にプールを閉じる
+            SqliteConnection.ClearAllPools();
             File.Copy(sourcePath, path, true);
             System.Windows.MessageBox.Show("復元しました。 ", "お知らせ", MessageBoxButton.OK, MessageBoxImage.Information);
 
@@ -703,7 +703,7 @@ INNER JOIN [vuntensya] ON [vuntensya].[uid] = [unkoukei].[uid];");
         try
         {
             //--------------------------------------------
-            SqliteConnection dbcon = new("Data Source=" + targetPath);
+            using SqliteConnection dbcon = new("Data Source=" + targetPath);
             dbcon.Open();
 
             DbCommand cmDel = (DbCommand)dbcon.CreateCommand();
