@@ -40,8 +40,7 @@ namespace ADOMS
             TBSosikinm.Text = TBSosikinmIn;
             DPstart.Text = DPstartIn;
             TBsono.Text = TBsonoIn;
-            // strDownPath is still its field initialiser "" here, so the output folder box always
-            // starts empty.
+            // 出力先の初期値はダウンロードフォルダー
             TBoutdir.Text = strDownPath.ToString();
             TBkisanbi.Text = TBkisanbiIn;
             TBuid.Text = TBuidIn;
@@ -197,7 +196,7 @@ namespace ADOMS
         int intKakuKousokuTm;
         internal string strKakuKsTmErr = "";
 
-        string strDownPath = "";
+        string strDownPath = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile) + "\\Downloads\\";
 
         int intSCSuu;
         int intSCSuuQs;
