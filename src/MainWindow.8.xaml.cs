@@ -151,8 +151,8 @@ namespace Adoms
             datePanel.Children.Add(CBbunsuu);
             root.Children.Add(datePanel);
 
-            //勤務一覧
-            DGkinmu = new DataGrid { Name = "DGkinmu", AutoGenerateColumns = false, IsReadOnly = true };
+            //勤務一覧（高さを決めて一覧の中でスクロールさせる。決めないと全行の高さに伸び、下の入力欄と更新ボタンが画面の外に出る）
+            DGkinmu = new DataGrid { Name = "DGkinmu", AutoGenerateColumns = false, IsReadOnly = true, Height = 300 };
             DGkinmu.SetBinding(ItemsControl.ItemsSourceProperty, new Binding());
             DGkinmu.SelectedCellsChanged += DGkinmu_SelectedCellsChanged;
             var selectButton = new FrameworkElementFactory(typeof(Button));
@@ -341,10 +341,11 @@ namespace Adoms
             root.Children.Add(statusPanel);
 
             CVXY = new ScaleTransform();
-            CVone = new Canvas { Name = "CVone", LayoutTransform = CVXY };
+            //グラフは4日分（縦620・横1480）の大きさを持たせ、画面を縦にスクロールして見る
+            CVone = new Canvas { Name = "CVone", LayoutTransform = CVXY, Width = 1480, Height = 620, HorizontalAlignment = HorizontalAlignment.Left };
             root.Children.Add(CVone);
 
-            Content = root;
+            Content = new ScrollViewer { Content = root, VerticalScrollBarVisibility = ScrollBarVisibility.Auto };
         }
     }
     //テーブルデータの実体
