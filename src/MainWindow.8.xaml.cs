@@ -151,7 +151,7 @@ namespace Adoms
             datePanel.Children.Add(CBbunsuu);
             root.Children.Add(datePanel);
 
-            //勤務一覧（高さを決めて一覧の中でスクロールさせる。決めないと全行の高さに伸び、下の入力欄と更新ボタンが画面の外に出る）
+            //勤務一覧（高さを決めて一覧の中でスクロールさせる）
             DGkinmu = new DataGrid { Name = "DGkinmu", AutoGenerateColumns = false, IsReadOnly = true, Height = 300 };
             DGkinmu.SetBinding(ItemsControl.ItemsSourceProperty, new Binding());
             DGkinmu.SelectedCellsChanged += DGkinmu_SelectedCellsChanged;
