@@ -101,33 +101,41 @@ namespace Adoms
             headPanel.Children.Add(TBtype);
             TBjmtype = new Label { Name = "TBjmtype" };
             headPanel.Children.Add(TBjmtype);
-            TBUnm = new TextBox { Name = "TBUnm" };
+            headPanel.Children.Add(new Label { Content = "運転者" });
+            TBUnm = new TextBox { Name = "TBUnm", Width = 120 };
             TBUnm.TextChanged += TBUnm_TextChanged;
             headPanel.Children.Add(TBUnm);
-            TBuid = new TextBox { Name = "TBuid" };
+            headPanel.Children.Add(new Label { Content = "運転者ID" });
+            TBuid = new TextBox { Name = "TBuid", Width = 80 };
             headPanel.Children.Add(TBuid);
-            TBSosikinm = new TextBox { Name = "TBSosikinm" };
+            headPanel.Children.Add(new Label { Content = "会社名" });
+            TBSosikinm = new TextBox { Name = "TBSosikinm", Width = 160 };
             TBSosikinm.TextChanged += TBSosikinm_TextChanged;
             headPanel.Children.Add(TBSosikinm);
-            TBknm = new TextBox { Name = "TBknm" };
+            headPanel.Children.Add(new Label { Content = "事業場名" });
+            TBknm = new TextBox { Name = "TBknm", Width = 160 };
             TBknm.TextChanged += TBSosikinm_TextChanged;
             headPanel.Children.Add(TBknm);
-            TBjid = new TextBox { Name = "TBjid" };
+            headPanel.Children.Add(new Label { Content = "事業場ID" });
+            TBjid = new TextBox { Name = "TBjid", Width = 60 };
             headPanel.Children.Add(TBjid);
-            TBsono = new TextBox { Name = "TBsono" };
+            headPanel.Children.Add(new Label { Content = "組織番号" });
+            TBsono = new TextBox { Name = "TBsono", Width = 60 };
             headPanel.Children.Add(TBsono);
-            TBkisanbi = new TextBox { Name = "TBkisanbi" };
+            headPanel.Children.Add(new Label { Content = "起算日" });
+            TBkisanbi = new TextBox { Name = "TBkisanbi", Width = 80 };
             headPanel.Children.Add(TBkisanbi);
             root.Children.Add(headPanel);
 
             //期間指定
             var datePanel = new WrapPanel();
-            DPstart = new DatePicker { Name = "DPstart" };
+            datePanel.Children.Add(new Label { Content = "調査開始日" });
+            DPstart = new DatePicker { Name = "DPstart", Width = 120 };
             DPstart.SelectedDateChanged += DPstart_SelectedDateChanged;
             datePanel.Children.Add(DPstart);
-            LBenddd = new Label { Name = "LBenddd" };
+            LBenddd = new Label { Name = "LBenddd", Content = " ～" };
             datePanel.Children.Add(LBenddd);
-            LBenddt = new Label { Name = "LBenddt" };
+            LBenddt = new Label { Name = "LBenddt", Content = "", Width = 90 };
             datePanel.Children.Add(LBenddt);
             BUsetmae = new Button { Name = "BUsetmae", Content = "前月" };
             BUsetmae.Click += BUsetmae_Click;
@@ -147,7 +155,7 @@ namespace Adoms
             btnBunQ = new Button { Name = "btnBunQ" };
             btnBunQ.Click += btnBunQ_Click;
             datePanel.Children.Add(btnBunQ);
-            CBbunsuu = new ComboBox { Name = "CBbunsuu" };
+            CBbunsuu = new ComboBox { Name = "CBbunsuu", Width = 60 };
             datePanel.Children.Add(CBbunsuu);
             root.Children.Add(datePanel);
 
@@ -182,7 +190,7 @@ namespace Adoms
             LbNo = new Label { Name = "LbNo", Content = "勤務No" };
             LbNo.MouseDoubleClick += LbNo_MouseDoubleClick;
             editPanel.Children.Add(LbNo);
-            Kno = new TextBox { Name = "Kno" };
+            Kno = new TextBox { Name = "Kno", Width = 50 };
             editPanel.Children.Add(Kno);
             BtnDel = new Button { Name = "BtnDel", Content = "削除" };
             BtnDel.Click += BtnDel_Click;
@@ -190,23 +198,29 @@ namespace Adoms
             BtnCut = new Button { Name = "BtnCut", Content = "分離" };
             BtnCut.Click += BtnCut_Click;
             editPanel.Children.Add(BtnCut);
-            Hi = new TextBox { Name = "Hi" };
+            editPanel.Children.Add(new Label { Content = "日付" });
+            Hi = new TextBox { Name = "Hi", Width = 90 };
             editPanel.Children.Add(Hi);
-            SKinmu = new ComboBox { Name = "SKinmu", ItemsSource = new[] { "所定労働", "所定休日", "法定休日", "休暇" } };
+            editPanel.Children.Add(new Label { Content = "勤務" });
+            SKinmu = new ComboBox { Name = "SKinmu", Width = 90, ItemsSource = new[] { "所定労働", "所定休日", "法定休日", "休暇" } };
             SKinmu.LostFocus += SKinmu_LostFocus;
             editPanel.Children.Add(SKinmu);
-            Unkai = new ComboBox { Name = "Unkai", IsEditable = true };
+            editPanel.Children.Add(new Label { Content = "運行" });
+            Unkai = new ComboBox { Name = "Unkai", Width = 50, IsEditable = true };
             editPanel.Children.Add(Unkai);
-            Jmkei = new ComboBox { Name = "Jmkei", DisplayMemberPath = "key" };
+            editPanel.Children.Add(new Label { Content = "乗務形態" });
+            Jmkei = new ComboBox { Name = "Jmkei", Width = 90, DisplayMemberPath = "key" };
             Jmkei.SetBinding(ItemsControl.ItemsSourceProperty, new Binding());
             editPanel.Children.Add(Jmkei);
-            Syubet = new ComboBox { Name = "Syubet", DisplayMemberPath = "key" };
+            editPanel.Children.Add(new Label { Content = "種別" });
+            Syubet = new ComboBox { Name = "Syubet", Width = 90, DisplayMemberPath = "key" };
             Syubet.SetBinding(ItemsControl.ItemsSourceProperty, new Binding());
             editPanel.Children.Add(Syubet);
-            Sthi = new DatePicker { Name = "Sthi" };
+            editPanel.Children.Add(new Label { Content = "開始" });
+            Sthi = new DatePicker { Name = "Sthi", Width = 120 };
             Sthi.SelectedDateChanged += Sthi_SelectedDateChanged;
             editPanel.Children.Add(Sthi);
-            Sthhmm = new ComboBox { Name = "Sthhmm", IsEditable = true };
+            Sthhmm = new ComboBox { Name = "Sthhmm", Width = 70, IsEditable = true };
             Sthhmm.LostFocus += Sthhmm_LostFocus;
             editPanel.Children.Add(Sthhmm);
             BtnEdhhmmEd = new Button { Name = "BtnEdhhmmEd", Content = "←終了" };
@@ -221,10 +235,11 @@ namespace Adoms
             BtnSthhmmDel = new Button { Name = "BtnSthhmmDel", Content = "-1分" };
             BtnSthhmmDel.Click += BtnSthhmmDel_Click;
             editPanel.Children.Add(BtnSthhmmDel);
-            Edhi = new DatePicker { Name = "Edhi" };
+            editPanel.Children.Add(new Label { Content = "終了" });
+            Edhi = new DatePicker { Name = "Edhi", Width = 120 };
             Edhi.SelectedDateChanged += Edhi_SelectedDateChanged;
             editPanel.Children.Add(Edhi);
-            Edhhmm = new ComboBox { Name = "Edhhmm", IsEditable = true };
+            Edhhmm = new ComboBox { Name = "Edhhmm", Width = 70, IsEditable = true };
             Edhhmm.LostFocus += Edhhmm_LostFocus;
             editPanel.Children.Add(Edhhmm);
             BtnEdhhmmSt = new Button { Name = "BtnEdhhmmSt", Content = "←開始" };
@@ -239,11 +254,14 @@ namespace Adoms
             BtnEdhhmmDel = new Button { Name = "BtnEdhhmmDel", Content = "-1分" };
             BtnEdhhmmDel.Click += BtnEdhhmmDel_Click;
             editPanel.Children.Add(BtnEdhhmmDel);
-            kshhmm = new TextBox { Name = "kshhmm" };
+            editPanel.Children.Add(new Label { Content = "時間" });
+            kshhmm = new TextBox { Name = "kshhmm", Width = 60 };
             editPanel.Children.Add(kshhmm);
-            Stmm = new TextBox { Name = "Stmm" };
+            editPanel.Children.Add(new Label { Content = "開始分" });
+            Stmm = new TextBox { Name = "Stmm", Width = 60 };
             editPanel.Children.Add(Stmm);
-            Edmm = new TextBox { Name = "Edmm" };
+            editPanel.Children.Add(new Label { Content = "終了分" });
+            Edmm = new TextBox { Name = "Edmm", Width = 60 };
             editPanel.Children.Add(Edmm);
             root.Children.Add(editPanel);
 
@@ -256,7 +274,8 @@ namespace Adoms
             BtnUpGAdd = new Button { Name = "BtnUpGAdd", Content = "追加" };
             BtnUpGAdd.Click += BtnUpGAdd_Click;
             updatePanel.Children.Add(BtnUpGAdd);
-            Jiyuu = new ComboBox { Name = "Jiyuu", DisplayMemberPath = "key" };
+            updatePanel.Children.Add(new Label { Content = "事由" });
+            Jiyuu = new ComboBox { Name = "Jiyuu", Width = 120, DisplayMemberPath = "key" };
             Jiyuu.SetBinding(ItemsControl.ItemsSourceProperty, new Binding());
             Jiyuu.SelectionChanged += Jiyuu_SelectionChanged;
             updatePanel.Children.Add(Jiyuu);
@@ -266,25 +285,25 @@ namespace Adoms
             WPhakutuki.Children.Add(LbSyuku1);
             LbSyuku2 = new Label { Name = "LbSyuku2", Content = "週開始" };
             WPhakutuki.Children.Add(LbSyuku2);
-            SStart = new ComboBox { Name = "SStart", IsEditable = true, ItemsSource = new[] { "週開始" } };
+            SStart = new ComboBox { Name = "SStart", Width = 80, IsEditable = true, ItemsSource = new[] { "週開始" } };
             SStart.LostFocus += SStart_LostFocus;
             WPhakutuki.Children.Add(SStart);
             LbSyuku3 = new Label { Name = "LbSyuku3", Content = "出発日" };
             WPhakutuki.Children.Add(LbSyuku3);
-            Shakuhist = new DatePicker { Name = "Shakuhist" };
+            Shakuhist = new DatePicker { Name = "Shakuhist", Width = 120 };
             WPhakutuki.Children.Add(Shakuhist);
             LbSyuku4 = new Label { Name = "LbSyuku4", Content = "ODO" };
             WPhakutuki.Children.Add(LbSyuku4);
-            ODOst = new TextBox { Name = "ODOst" };
+            ODOst = new TextBox { Name = "ODOst", Width = 80 };
             ODOst.LostFocus += ODOst_LostFocus;
             WPhakutuki.Children.Add(ODOst);
             LbSyuku5 = new Label { Name = "LbSyuku5", Content = "帰着日" };
             WPhakutuki.Children.Add(LbSyuku5);
-            Shakuhied = new DatePicker { Name = "Shakuhied" };
+            Shakuhied = new DatePicker { Name = "Shakuhied", Width = 120 };
             WPhakutuki.Children.Add(Shakuhied);
             LbSyuku6 = new Label { Name = "LbSyuku6", Content = "ODO" };
             WPhakutuki.Children.Add(LbSyuku6);
-            ODOed = new TextBox { Name = "ODOed" };
+            ODOed = new TextBox { Name = "ODOed", Width = 80 };
             ODOed.LostFocus += ODOed_LostFocus;
             WPhakutuki.Children.Add(ODOed);
             updatePanel.Children.Add(WPhakutuki);
@@ -294,33 +313,37 @@ namespace Adoms
             WPhakutuki2.Children.Add(LBWPhakutuki2_1);
             LBWPhakutuki2_2 = new Label { Name = "LBWPhakutuki2_2", Content = "走行距離" };
             WPhakutuki2.Children.Add(LBWPhakutuki2_2);
-            Rkm = new TextBox { Name = "Rkm" };
+            Rkm = new TextBox { Name = "Rkm", Width = 70 };
             Rkm.LostFocus += Rkm_LostFocus;
             WPhakutuki2.Children.Add(Rkm);
             LBWPhakutuki2_3 = new Label { Name = "LBWPhakutuki2_3", Content = "宿泊" };
             WPhakutuki2.Children.Add(LBWPhakutuki2_3);
-            Syukuhaku = new ComboBox { Name = "Syukuhaku", ItemsSource = new[] { "", "有" } };
+            Syukuhaku = new ComboBox { Name = "Syukuhaku", Width = 50, ItemsSource = new[] { "", "有" } };
             WPhakutuki2.Children.Add(Syukuhaku);
-            SBasyo = new ComboBox { Name = "SBasyo", ItemsSource = new[] { "", "住所地外" } };
-            WPhakutuki2.Children.Add(SBasyo);
             LBWPhakutuki2_4 = new Label { Name = "LBWPhakutuki2_4", Content = "宿泊場所" };
             WPhakutuki2.Children.Add(LBWPhakutuki2_4);
+            SBasyo = new ComboBox { Name = "SBasyo", Width = 90, ItemsSource = new[] { "", "住所地外" } };
+            WPhakutuki2.Children.Add(SBasyo);
             updatePanel.Children.Add(WPhakutuki2);
 
             WPoomune2h = new WrapPanel { Name = "WPoomune2h" };
-            CBoomune = new ComboBox { Name = "CBoomune", ItemsSource = new[] { "", "開始", "終了" } };
+            WPoomune2h.Children.Add(new Label { Content = "おおむね２時間" });
+            CBoomune = new ComboBox { Name = "CBoomune", Width = 70, ItemsSource = new[] { "", "開始", "終了" } };
             WPoomune2h.Children.Add(CBoomune);
             updatePanel.Children.Add(WPoomune2h);
 
             WPyamu = new WrapPanel { Name = "WPyamu" };
-            Yamuriyu = new TextBox { Name = "Yamuriyu" };
+            WPyamu.Children.Add(new Label { Content = "やむを得ず理由" });
+            Yamuriyu = new TextBox { Name = "Yamuriyu", Width = 200 };
             WPyamu.Children.Add(Yamuriyu);
             updatePanel.Children.Add(WPyamu);
 
-            SStartyoki = new ComboBox { Name = "SStartyoki", IsEditable = true };
+            updatePanel.Children.Add(new Label { Content = "予期し得ない事象" });
+            SStartyoki = new ComboBox { Name = "SStartyoki", Width = 70, IsEditable = true };
             SStartyoki.LostFocus += SStartyoki_LostFocus;
             updatePanel.Children.Add(SStartyoki);
-            Yokiriyu = new ComboBox { Name = "Yokiriyu", IsEditable = true };
+            updatePanel.Children.Add(new Label { Content = "理由" });
+            Yokiriyu = new ComboBox { Name = "Yokiriyu", Width = 200, IsEditable = true };
             updatePanel.Children.Add(Yokiriyu);
             root.Children.Add(updatePanel);
 
@@ -328,7 +351,7 @@ namespace Adoms
             var statusPanel = new WrapPanel();
             LblMsg = new Label { Name = "LblMsg" };
             statusPanel.Children.Add(LblMsg);
-            CmbPercent = new ComboBox { Name = "CmbPercent", ItemsSource = new[] { "50%", "75%", "100%", "125%", "150%", "200%" }, SelectedIndex = 2 };
+            CmbPercent = new ComboBox { Name = "CmbPercent", Width = 70, ItemsSource = new[] { "50%", "75%", "100%", "125%", "150%", "200%" }, SelectedIndex = 2 };
             CmbPercent.SelectionChanged += CmbPercent_SelectionChanged;
             CmbPercent.DropDownClosed += CmbPercent_DropDownClosed;
             statusPanel.Children.Add(CmbPercent);
@@ -341,9 +364,9 @@ namespace Adoms
             root.Children.Add(statusPanel);
 
             CVXY = new ScaleTransform();
-            //グラフは4日分（縦620・横1480）の大きさを持たせ、画面を縦にスクロールして見る
+            //グラフは4日分（縦620・横1480）の大きさを持たせ、横は自身のスクロールで、縦は画面のスクロールで見る
             CVone = new Canvas { Name = "CVone", LayoutTransform = CVXY, Width = 1480, Height = 620, HorizontalAlignment = HorizontalAlignment.Left };
-            root.Children.Add(CVone);
+            root.Children.Add(new ScrollViewer { Content = CVone, HorizontalScrollBarVisibility = ScrollBarVisibility.Auto, VerticalScrollBarVisibility = ScrollBarVisibility.Disabled });
 
             Content = new ScrollViewer { Content = root, VerticalScrollBarVisibility = ScrollBarVisibility.Auto };
         }
