@@ -215,9 +215,9 @@ namespace Adoms
                             // the rows of one week for the clean-up pass below.
                             STcount++;
                         }
-                        // Only overnight records with a departure date qualify as an overnight
-                        // trip; every other 始業 record marks the row 宿長NG.
-                        if (dr_k["事由"].ToString() == strSyukuhaku && dr_k["出発日"].ToString() != "" && dr_k["出発日"].ToString() != dr_k["帰着日"].ToString())
+                        // Only overnight records with both a departure and a return date qualify
+                        // as an overnight trip; every other 始業 record marks the row 宿長NG.
+                        if (dr_k["事由"].ToString() == strSyukuhaku && dr_k["出発日"].ToString() != "" && dr_k["帰着日"].ToString() != "")
                         {
                             int iDis = 0;
                             // An empty distance counts as 0 km and so fails the 450 km test.
