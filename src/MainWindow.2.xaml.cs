@@ -115,6 +115,7 @@ namespace Adoms
                     // The triangle mark for an unavoidable case is counted in the same total as a
                     // plain NG.
                     if (dr["連続運転4H超"].ToString() == strSANKAKU.ToString()) { intUn4 = intUn4 + 1; }//20241213やむを得ない場合
+                    if (dr["運転2平均超"].ToString() == strNG.ToString()) { intU2He9 = intU2He9 + 1; }
                 }
                 // This is a provisional count of days that carry a split-rest mark. It is replaced
                 // at 172 when a split-rest period marker row exists.
