@@ -945,6 +945,8 @@ namespace ADOMS
                 }
                 s = s + 1;
             }
+            //週・運転時間の欄とチェックを読み込んだ後で合計を計算し直す
+            SetNentotal();
             // The context is disposed once the entities have been copied. Entities kept in the
             // soshikis field are no longer tracked by a live context after this, so saving changes
             // to them needs a new context.
