@@ -49,6 +49,13 @@ namespace DRABERIX
             // ファイル名をセット
             string s = TBindir.Text;
 
+            // フォルダが指定されている場合は取り込まない
+            if (Directory.Exists(s))
+            {
+                MessageBox.Show("ファイルを選択してください");
+                return;
+            }
+
             // テーブルの見出しを取り込んだか判定用変数
             int iColCnt = 0;
 
@@ -81,9 +88,9 @@ namespace DRABERIX
 
                 // 1行読み込む
                 string line = sr.ReadLine();
-                // Splits on every comma, so a quoted field containing a comma is broken into extra
-                // columns. If a line has more fields than dtk has columns, drk[iColCnt] throws.
-                string[] values = line.Split(',');
+                // Splits on commas outside double quotes, so a quoted field keeps its commas.
+                // If a line has more fields than dtk has columns, drk[iColCnt] throws.
+                string[] values = SplitCsvLine(line);
 
 
                 // カンマ区切りで分割する（二次元になる）
@@ -144,7 +151,7 @@ namespace DRABERIX
                         // 明細データの時、NULLの場合のみ０を代入
                         if (dat[iColCnt] == "開始分" || dat[iColCnt] == "終了分")
                         {
-                            // The value comes from String.Split and has been trimmed, so it is
+                            // The value comes from SplitCsvLine and has been trimmed, so it is
                             // never null here. An empty field is stored as "" and does not become
                             // 0.
                             if (strdat == null)
@@ -229,6 +236,13 @@ namespace DRABERIX
             // 既定のエンコード情報（UTF-8）を取得
             Encoding enc = Encoding.GetEncoding("UTF-8");
 
+            // フォルダが指定されている場合は出力しない
+            if (Directory.Exists(TBindir.Text))
+            {
+                MessageBox.Show("ファイルを選択してください");
+                return;
+            }
+
             // ファイルを出力用パターン
             var sw = new StreamWriter(TBindir.Text, false, enc);
 
@@ -277,8 +291,8 @@ namespace DRABERIX
                     string field = dr[i].ToString();
 
                     // Every field is quoted, even when it contains no special characters, so the
-                    // reader above would keep none of the quotes. After Trim() it strips them, but
-                    // it still splits on commas that sit inside the quotes.
+                    // reader above would keep none of the quotes. After Trim() it strips them, and
+                    // commas that sit inside the quotes stay in the field.
                     field = EncloseDoubleQuotes(field);
 
                     sw.Write(field);
@@ -339,6 +353,34 @@ namespace DRABERIX
                 (field.StartsWith("\t")) ||
                 (field.EndsWith(" ")) ||
                 (field.EndsWith("\t")));
+        }
+
+        /// <summary>
+        /// 1行をダブルクォート外のカンマで分割する
+        /// </summary>
+        private string[] SplitCsvLine(string line)
+        {
+            List<string> fields = new List<string>();
+            StringBuilder sb = new StringBuilder();
+            bool inQuotes = false;
+            foreach (char c in line)
+            {
+                if (c == '"')
+                {
+                    inQuotes = !inQuotes;
+                }
+                if (c == ',' && !inQuotes)
+                {
+                    fields.Add(sb.ToString());
+                    sb.Clear();
+                }
+                else
+                {
+                    sb.Append(c);
+                }
+            }
+            fields.Add(sb.ToString());
+            return fields.ToArray();
         }
 
         // 終了ボタン押し込み時処理
