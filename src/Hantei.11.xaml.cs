@@ -399,7 +399,7 @@ namespace ADOMS
                         }
                         if (CHksencyo.IsChecked == true)
                         {
-                            ws.Cell("Q" + iRow.ToString()).Value = "4週平均１週\r\n68時間超回数";
+                            ws.Cell("Q" + iRow.ToString()).Value = "4週平均１週\r\n65時間超回数";
                         }
                     }
                     if (strTypeMode == "tk")
