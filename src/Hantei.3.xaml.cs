@@ -355,7 +355,6 @@ namespace ADOMS
             //チェック事項１　１年ひとまとめ
             //今年のエラー削除
             dtberror.Clear();
-            foreach (DataRow WRdr1 in dthantei.Rows)
             {
                 ent = new Adoms.Context();
 
@@ -536,7 +535,7 @@ namespace ADOMS
                         // row.
                         WkSt = WkEx.AddDays(1);
                         WkEx = WkSt.AddDays(13);
-                        h4 = 0;
+                        h4 = lib.CalcTPosM(WRdr1["運転時間合計"].ToString());
                         h4x = 0;
                     }
                 }
@@ -641,11 +640,11 @@ namespace ADOMS
                         shu += 1;
                         WkSt2 = WkEx2.AddDays(1);
                         WkEx2 = WkSt2.AddDays(27);
-                        h42 = 0;
+                        h42 = lib.CalcTPosM(WRdr1["運転時間合計"].ToString());
                         h4x2 = 0;
                         h4x24 = 0;
                         h4x34 = 0;
-                        iRoudou = 0;
+                        iRoudou = lib.CalcTPosM(WRdr1["拘束時間Wなし"].ToString());
                     }
                     // The 週 number goes on every row after any window closes. The row that closes
                     // a window therefore already carries the next window's number.
