@@ -775,7 +775,7 @@ namespace ADOMS {
                         // at the 0 set at the block start.
                         if (sisukyu > 2400)
                         {
-                            sisuover40 = sisukyu - 2400 - sisuover;
+                            sisuover40 = Math.Max(0, sisukyu - 2400 - sisuover);
                         }
 
                         sisuMover40 = sisuMover40 + sisuover40;
