@@ -320,8 +320,8 @@ namespace Adoms
                         intHH = int.Parse(strTemp[0].ToString());
                         intMI = int.Parse(strTemp[1].ToString());
                     }
-                    // The day count is folded into the hours before adding, but only one day is
-                    // removed afterwards, while the prefix printed is still the original iSign.
+                    // The day count is folded into the hours before adding and taken back out of
+                    // the hours afterwards, so the prefix printed follows the result.
                     intHH += iSign * 24;
                     intMI += intM;
                     if (intMI < 0)
@@ -339,7 +339,8 @@ namespace Adoms
                         intMI = intMI - (60 * intHHdiv);
                         intHH = intHH + intHHdiv;
                     }
-                    if (intHH >= 24) { intHH -= 24; }
+                    if (iSign > 0) { iSign = intHH / 24; intHH -= iSign * 24; }
+                    else if (intHH >= 24) { intHH -= 24; }
                     if (iSign > 0)
                     {
                         strOut = iSign.ToString("0") + "." + intHH.ToString("00") + ":" + intMI.ToString("00");
@@ -875,10 +876,10 @@ namespace Adoms
                 {
                     return strZan;
                 }
-                // If the start string sorts after the end string, the end is taken as the next
-                // day, e.g. "22:00" to "06:00" gives 8 hours. This is an ordinal string
-                // comparison, so it relies on zero-padded "HH:MM".
-                if (string.Compare(strST.ToString(), strED.ToString()) == 1)
+                // If the end has no day prefix and the start string sorts after it, the end is
+                // taken as the next day, e.g. "22:00" to "06:00" gives 8 hours. This is an ordinal
+                // string comparison, so it relies on zero-padded "HH:MM".
+                if (iTo == 0 && string.Compare(strST.ToString(), strED.ToString()) == 1)
                 {
                     tsUp = dtFrom.AddDays(1) - dtTo;
                 }
@@ -1059,8 +1060,7 @@ namespace Adoms
                 }
             }
             tsOut = tsKyu1 + tsKyu2 + tsKei1 + tsKei2;
-            DateTime dtOut = DateTime.Parse(tsOut.ToString());
-            strZan = dtOut.ToString("HH") + ":" + dtOut.ToString("mm");
+            strZan = ((int)tsOut.TotalHours).ToString("00") + ":" + tsOut.Minutes.ToString("00");
             if (strZan == "00:00") { strZan = ""; }
             return strZan;
         }
@@ -1275,7 +1275,7 @@ namespace Adoms
             intOUT = intsin + intinADD0;
             // "ZERO" separates "night time fully deducted" from "" (no night time, or more
             // deducted than worked).
-            if (intOUT == intin) { strOut = "ZERO"; return strOut; }
+            if (intOUT == intin && intin > 0) { strOut = "ZERO"; return strOut; }
             intOUT = intOUT - intin;
             if (intOUT <= 0) { strOut = ""; return strOut; }
             iHH2TSUITo = intOUT / 60;
@@ -2043,8 +2043,8 @@ namespace Adoms
             dtSt = DateTime.Parse(strKisanst);
             dtPos = DateTime.Parse(strPos);
             // The start day of the month is applied to strPos's month. A day that month lacks
-            // (e.g. 31) makes Parse throw.
-            dtOut= DateTime.Parse(dtPos.ToString("yyyy") + "/" + dtPos.ToString("MM") + "/" + dtSt.ToString("dd"));
+            // (e.g. 31) is moved to the last day of that month.
+            dtOut= DateTime.Parse(dtPos.ToString("yyyy") + "/" + dtPos.ToString("MM") + "/" + Math.Min(dtSt.Day, DateTime.DaysInMonth(dtPos.Year, dtPos.Month)).ToString("00"));
             return dtOut.ToString("yyyy/MM/dd");
         }
         //月度起算日
@@ -2057,7 +2057,7 @@ namespace Adoms
             if (strKisanst == null || strKisanst == "") { return ""; }
             dtSt = DateTime.Parse(strKisanst);
             dtPos = DateTime.Parse(strPos);
-            dtOut = DateTime.Parse(dtPos.ToString("yyyy") + "/" + dtPos.ToString("MM") + "/" + dtSt.ToString("dd"));
+            dtOut = DateTime.Parse(dtPos.ToString("yyyy") + "/" + dtPos.ToString("MM") + "/" + Math.Min(dtSt.Day, DateTime.DaysInMonth(dtPos.Year, dtPos.Month)).ToString("00"));
             return dtOut.ToString("yyyyMM");
         }
         public string GetKisanmmed(string strKisanst)

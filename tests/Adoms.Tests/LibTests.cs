@@ -52,6 +52,9 @@ namespace Adoms.Tests
             Assert.Equal("2024/03/31", lib.GetKisaned("2023/04/01"));
             Assert.Equal("2024/05/16", lib.GetKisanmmst("2024/04/16", "2024/05/20"));
             Assert.Equal("2024/06/15", lib.GetKisanmmed("2024/05/16"));
+            // 起算日が31日で、30日までの月
+            Assert.Equal("2024/04/30", lib.GetKisanmmst("2024/01/31", "2024/04/10"));
+            Assert.Equal("202404", lib.GetKisanmmym("2024/01/31", "2024/04/10"));
             Assert.Equal("", lib.GetKisanst("", "2024/03/15"));
         }
 
