@@ -42,7 +42,7 @@ namespace Adoms
                 MessageBox.Show("調査開始日を入力して下さい(m005)", "警告", MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;
             }
-            if (LBenddt.Content == "")
+            if (LBenddt.Content == null || LBenddt.Content.ToString() == "")
             {
                 MessageBox.Show("調査終了日を決めて下さい(m006)", "警告", MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;
@@ -503,8 +503,8 @@ namespace Adoms
                     UnkouN.kshhmm = dr["時間"].ToString();
                     UnkouN.sthi = sthi;
                     UnkouN.edhi = edhi;
-                    UnkouN.stmm = int.Parse(dr["開始分"].ToString());
-                    UnkouN.edmm = int.Parse(dr["終了分"].ToString());
+                    UnkouN.stmm = dr["開始分"].ToString() == "" ? 0 : int.Parse(dr["開始分"].ToString());
+                    UnkouN.edmm = dr["終了分"].ToString() == "" ? 0 : int.Parse(dr["終了分"].ToString());
                     // Blank numeric cells are set to "0" in the DataRow itself as well as on the
                     // entity, so the grid shows the same value that is saved.
                     if (dr["ODO開始"].ToString() == "") { dr["ODO開始"] = "0"; }
@@ -596,8 +596,8 @@ namespace Adoms
                         upddata.kshhmm = dr["時間"].ToString();
                         upddata.sthi = sthi;
                         upddata.edhi = edhi;
-                        upddata.stmm = int.Parse(dr["開始分"].ToString());
-                        upddata.edmm = int.Parse(dr["終了分"].ToString());
+                        upddata.stmm = dr["開始分"].ToString() == "" ? 0 : int.Parse(dr["開始分"].ToString());
+                        upddata.edmm = dr["終了分"].ToString() == "" ? 0 : int.Parse(dr["終了分"].ToString());
                         if (dr["ODO開始"].ToString() == "") { dr["ODO開始"] = "0"; }
                         upddata.odost = Convert.ToInt32(dr["ODO開始"].ToString());
                         if (dr["ODO終了"].ToString() == "") { dr["ODO終了"] = "0"; }
