@@ -560,25 +560,25 @@ namespace Adoms
             // SetTime must run before DTK_UpdateSet so that the row is saved with the recalculated
             // minutes and duration.
             SetTime();
+            // 所定労働なら開始終了時間が入力必須（表に書き込む前に確かめる）
+            if (SKinmu.Text == "所定労働")
+            {
+                if (Sthhmm.Text == null || Sthhmm.Text == "")
+                {
+                    MessageBox.Show("開始時間を入力して下さい(m0201)", "警告", MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
+                }
+                if (Edhhmm.Text == null || Edhhmm.Text == "")
+                {
+                    MessageBox.Show("終了時間を入力して下さい(m0202)", "警告", MessageBoxButton.OK, MessageBoxImage.Error);
+                    return;
+                }
+            }
             DTK_UpdateSet();
 
             // 出退勤データの作成です。
             if (SKinmu.Text == "所定労働" || SKinmu.Text == "" || SKinmu.Text == "所定休日" || SKinmu.Text == "法定休日")
             {
-                // 所定労働なら開始終了時間が入力必須
-                if (SKinmu.Text == "所定労働")
-                {
-                    if (Sthhmm.Text == null || Sthhmm.Text == "")
-                    {
-                        MessageBox.Show("開始時間を入力して下さい(m0201)", "警告", MessageBoxButton.OK, MessageBoxImage.Error);
-                        return;
-                    }
-                    if (Edhhmm.Text == null || Edhhmm.Text == "")
-                    {
-                        MessageBox.Show("終了時間を入力して下さい(m0202)", "警告", MessageBoxButton.OK, MessageBoxImage.Error);
-                        return;
-                    }
-                }
                 if (Hi.Text != null && Unkai.Text != null)
                 {
                     DateTime dtwk = DateTime.Parse(Hi.Text);
@@ -858,12 +858,12 @@ namespace Adoms
                     if (dr1["事由"].ToString().Equals(strYamu))
                     {
                         // やむを得ず理由は範囲外許容 270分
-                        strMK = strSANKAKU;
                         // The raised limit stays in force for later rows until a 30-minute break
                         // resets it.
                         intKyuu = intKyuu2;
                         if (rtimew <= intKyuu)
                         {
+                            strMK = strSANKAKU;
                             if (dr1["種別"].ToString() == "運転")
                             {
                                 // 連続運転違反報告書作成
