@@ -516,9 +516,9 @@ namespace Adoms
                                 dataRow["時間"] = strTimeSpan;
                                 dataRow["開始日"] = strKEday;
                                 dataRow["終了日"] = strKEdayh;
-                                // Both 開始分 and 終了分 of the new 始業 are set to intTt2, the old
-                                // shift's end position.
-                                dataRow["開始分"] = intTt2.ToString();
+                                // 開始分 of the new 始業 is the ferry's end position on its end date;
+                                // 終了分 is set to intTt2, the old shift's end position.
+                                dataRow["開始分"] = lib.CalcTPosM(strKEdtime).ToString();
                                 dataRow["終了分"] = intTt2.ToString();
 
                                 // 新規登録時は通番にnullを
