@@ -622,6 +622,10 @@ public partial class MainWindow : Window
         DateTime dtday = System.DateTime.Now;
 
         // 調査開始の時間の起算時刻を取得
+        if (DPstart.Text == null || DPstart.Text == "")
+        {
+            return;
+        }
         dtfrdd = DateTime.Parse(lib.GetKisanst(TBkisanbi.Text, DPstart.Text));
 
         // An empty filter selects every row, sorted by date and then start minute.
@@ -669,6 +673,10 @@ public partial class MainWindow : Window
         DateTime dtday = System.DateTime.Now;
 
         // 調査開始日を取得
+        if (DPstart.Text == null || DPstart.Text == "")
+        {
+            return;
+        }
         dtfrdd = DateTime.Parse(DPstart.Text);
 
         foreach (DataRow dR in dtk.Select("", "日付,開始分"))
