@@ -367,7 +367,7 @@ namespace ADOMS
                 // The hrhd values come from labels, not text boxes. Empty content is stored as
                 // null rather than 0, unlike the text-box fields. Other content must parse as an
                 // integer.
-                if (LA01.Content != "")
+                if (Convert.ToString(LA01.Content) != "")
                 {
                     SoshikiN.hrhd01 = int.Parse(LA01.Content.ToString());
                 }
@@ -376,7 +376,7 @@ namespace ADOMS
                     SoshikiN.hrhd01 = null;
                 }
 
-                if (LA02.Content != "")
+                if (Convert.ToString(LA02.Content) != "")
                 {
                     SoshikiN.hrhd02 = int.Parse(LA02.Content.ToString());
                 }
@@ -384,7 +384,7 @@ namespace ADOMS
                 {
                     SoshikiN.hrhd02 = null;
                 }
-                if (LA03.Content != "")
+                if (Convert.ToString(LA03.Content) != "")
                 {
                     SoshikiN.hrhd03 = int.Parse(LA03.Content.ToString());
                 }
@@ -392,7 +392,7 @@ namespace ADOMS
                 {
                     SoshikiN.hrhd03 = null;
                 }
-                if (LA04.Content != "")
+                if (Convert.ToString(LA04.Content) != "")
                 {
                     SoshikiN.hrhd04 = int.Parse(LA04.Content.ToString());
                 }
@@ -400,7 +400,7 @@ namespace ADOMS
                 {
                     SoshikiN.hrhd04 = null;
                 }
-                if (LA05.Content != "")
+                if (Convert.ToString(LA05.Content) != "")
                 {
                     SoshikiN.hrhd05 = int.Parse(LA05.Content.ToString());
                 }
@@ -408,7 +408,7 @@ namespace ADOMS
                 {
                     SoshikiN.hrhd05 = null;
                 }
-                if (LA06.Content != "")
+                if (Convert.ToString(LA06.Content) != "")
                 {
                     SoshikiN.hrhd06 = int.Parse(LA06.Content.ToString());
                 }
@@ -416,7 +416,7 @@ namespace ADOMS
                 {
                     SoshikiN.hrhd06 = null;
                 }
-                if (LA07.Content != "")
+                if (Convert.ToString(LA07.Content) != "")
                 {
                     SoshikiN.hrhd07 = int.Parse(LA07.Content.ToString());
                 }
@@ -424,7 +424,7 @@ namespace ADOMS
                 {
                     SoshikiN.hrhd07 = null;
                 }
-                if (LA08.Content != "")
+                if (Convert.ToString(LA08.Content) != "")
                 {
                     SoshikiN.hrhd08 = int.Parse(LA08.Content.ToString());
                 }
@@ -432,7 +432,7 @@ namespace ADOMS
                 {
                     SoshikiN.hrhd08 = null;
                 }
-                if (LA09.Content != "")
+                if (Convert.ToString(LA09.Content) != "")
                 {
                     SoshikiN.hrhd09 = int.Parse(LA09.Content.ToString());
                 }
@@ -440,7 +440,7 @@ namespace ADOMS
                 {
                     SoshikiN.hrhd09 = null;
                 }
-                if (LA10.Content != "")
+                if (Convert.ToString(LA10.Content) != "")
                 {
                     SoshikiN.hrhd10 = int.Parse(LA10.Content.ToString());
                 }
@@ -448,7 +448,7 @@ namespace ADOMS
                 {
                     SoshikiN.hrhd10 = null;
                 }
-                if (LA11.Content != "")
+                if (Convert.ToString(LA11.Content) != "")
                 {
                     SoshikiN.hrhd11 = int.Parse(LA11.Content.ToString());
                 }
@@ -456,7 +456,7 @@ namespace ADOMS
                 {
                     SoshikiN.hrhd11 = null;
                 }
-                if (LA12.Content != "")
+                if (Convert.ToString(LA12.Content) != "")
                 {
                     SoshikiN.hrhd12 = int.Parse(LA12.Content.ToString());
                 }
@@ -1323,7 +1323,7 @@ namespace ADOMS
                     t.maxtsukioversuu = intTmp;
 
                     // As on insert, empty label content clears the stored value to null.
-                    if (LA01.Content != "")
+                    if (Convert.ToString(LA01.Content) != "")
                     {
                         t.hrhd01 = int.Parse(LA01.Content.ToString());
                     }
@@ -1331,7 +1331,7 @@ namespace ADOMS
                     {
                         t.hrhd01 = null;
                     }
-                    if (LA02.Content != "")
+                    if (Convert.ToString(LA02.Content) != "")
                     {
                         t.hrhd02 = int.Parse(LA02.Content.ToString());
                     }
@@ -1339,7 +1339,7 @@ namespace ADOMS
                     {
                         t.hrhd02 = null;
                     }
-                    if (LA03.Content != "")
+                    if (Convert.ToString(LA03.Content) != "")
                     {
                         t.hrhd03 = int.Parse(LA03.Content.ToString());
                     }
@@ -1347,7 +1347,7 @@ namespace ADOMS
                     {
                         t.hrhd03 = null;
                     }
-                    if (LA04.Content != "")
+                    if (Convert.ToString(LA04.Content) != "")
                     {
                         t.hrhd04 = int.Parse(LA04.Content.ToString());
                     }
@@ -1355,7 +1355,7 @@ namespace ADOMS
                     {
                         t.hrhd04 = null;
                     }
-                    if (LA05.Content != "")
+                    if (Convert.ToString(LA05.Content) != "")
                     {
                         t.hrhd05 = int.Parse(LA05.Content.ToString());
                     }
@@ -1363,7 +1363,7 @@ namespace ADOMS
                     {
                         t.hrhd05 = null;
                     }
-                    if (LA06.Content != "")
+                    if (Convert.ToString(LA06.Content) != "")
                     {
                         t.hrhd06 = int.Parse(LA06.Content.ToString());
                     }
@@ -1371,7 +1371,7 @@ namespace ADOMS
                     {
                         t.hrhd06 = null;
                     }
-                    if (LA07.Content != "")
+                    if (Convert.ToString(LA07.Content) != "")
                     {
                         t.hrhd07 = int.Parse(LA07.Content.ToString());
                     }
@@ -1379,7 +1379,7 @@ namespace ADOMS
                     {
                         t.hrhd07 = null;
                     }
-                    if (LA08.Content != "")
+                    if (Convert.ToString(LA08.Content) != "")
                     {
                         t.hrhd08 = int.Parse(LA08.Content.ToString());
                     }
@@ -1387,7 +1387,7 @@ namespace ADOMS
                     {
                         t.hrhd08 = null;
                     }
-                    if (LA09.Content != "")
+                    if (Convert.ToString(LA09.Content) != "")
                     {
                         t.hrhd09 = int.Parse(LA09.Content.ToString());
                     }
@@ -1395,7 +1395,7 @@ namespace ADOMS
                     {
                         t.hrhd09 = null;
                     }
-                    if (LA10.Content != "")
+                    if (Convert.ToString(LA10.Content) != "")
                     {
                         t.hrhd10 = int.Parse(LA10.Content.ToString());
                     }
@@ -1403,7 +1403,7 @@ namespace ADOMS
                     {
                         t.hrhd10 = null;
                     }
-                    if (LA11.Content != "")
+                    if (Convert.ToString(LA11.Content) != "")
                     {
                         t.hrhd11 = int.Parse(LA11.Content.ToString());
                     }
@@ -1411,7 +1411,7 @@ namespace ADOMS
                     {
                         t.hrhd11 = null;
                     }
-                    if (LA12.Content != "")
+                    if (Convert.ToString(LA12.Content) != "")
                     {
                         t.hrhd12 = int.Parse(LA12.Content.ToString());
                     }
