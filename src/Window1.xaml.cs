@@ -669,9 +669,9 @@ namespace Adoms
                 dtPos = dtSt.AddDays(r);
                 dr["日付"] = dtPos.ToString("yyyy/MM/dd");
                 dr["曜日"] = dtPos.ToString("ddd");
-                // Column index 7 receives the row's sequence number, 1 to 33, by position rather
-                // than by name.
-                dr[7] = i.ToString();
+                // Column 通番 receives the row's sequence number, 1 to 33, by name rather
+                // than by position.
+                dr["通番"] = i;
 
                 dthantei.Rows.Add(dr);
             }
@@ -814,7 +814,7 @@ namespace Adoms
         {
             // The check runs before the dialog opens, so the dialog receives the work table after
             // DTK_Chk1unkouFinal has processed it for this date and 運行.
-            if (Hi.Text != null && Unkai.Text != null )
+            if (Hi.Text != null && Hi.Text != "" && Unkai.Text != null )
             {
                 DateTime dtSt = DateTime.Parse(Hi.Text);
                 DTK_Chk1unkouFinal(dtSt, Unkai.Text);
