@@ -11,8 +11,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Resources;
-using Typeref = System.Nullable<bool>;
-using AdomsModel = Adoms;
 
 namespace Adoms
 {
@@ -370,116 +368,5 @@ namespace Adoms
 
             Content = new ScrollViewer { Content = root, VerticalScrollBarVisibility = ScrollBarVisibility.Auto };
         }
-    }
-    //テーブルデータの実体
-    //Key属性で主キーを定義する
-    public class Config
-    {
-        /// <summary>
-        /// configno is the primary key that Entity Framework uses to track Config rows.
-        /// </summary>
-        [Key]
-        public int configno { get; set; }
-
-        public string? nm1 { get; set; }
-        public string? nm2 { get; set; }
-        public string? syubetsu { get; set; }
-        public string? kikan { get; set; }
-        public string? errornm { get; set; }
-        public string? ihan { get; set; }
-        public string? doryoku { get; set; }
-        public string? ihanbiko { get; set; }
-        public string? typedate { get; set; }
-        public string? typetime { get; set; }
-        public string? reigai { get; set; }
-        public string? jisyou { get; set; }
-        public string? jiyuu { get; set; }
-        public string? jyoumu { get; set; }
-        public string? symbol { get; set; }
-        public string? tani { get; set; }
-        public int? kijyun { get; set; }
-        public string? jyouken { get; set; }
-    }
-
-    class Context : DbContext
-    {
-        public DbSet<Config>? Config { get; set; }
-        public DbSet<Errorlist>? Errorlist { get; set; }
-        public DbSet<AdomsModel.Untensya>? Untensya { get; set; }
-        public DbSet<AdomsModel.Soshiki>? Soshiki { get; set; }
-        public DbSet<AdomsModel.Kinmu>? Kinmu { get; set; }
-        public DbSet<AdomsModel.Kinmugoukei>? Kinmugoukei { get; set; }
-        public DbSet<AdomsModel.Vuntensya>? Vuntensya { get; set; }
-        public DbSet<AdomsModel.Vkinmugoukei>? Vkinmugoukei { get; set; }
-        public DbSet<AdomsModel.Unkou>? Unkou { get; set; }
-        public DbSet<AdomsModel.Unkoukei>? Unkoukei { get; set; }
-        public DbSet<AdomsModel.Vunkoukei>? Vunkoukei { get; set; }
-
-        public string DbPath { get; }
-
-        /// <summary>
-        /// The check and the message box run every time a Context is created, so each new context
-        /// warns again while the file is missing.
-        /// </summary>
-        public Context()
-        {
-            string exeFolderName;
-
-            //Debug時を取得して試用する
-            exeFolderName = System.IO.Directory.GetCurrentDirectory();
-
-            // The path comes from the current working directory, not the executable's folder, so
-            // launching the tool from another directory points at a different database file.
-            DbPath = exeFolderName + "\\adomsdb.sqlite3";
-            // When the file is missing, the user is warned but the path is kept as is. Opening a
-            // SQLite connection by default creates an empty file at that path instead of failing.
-            if (File.Exists(DbPath) == false)
-            {
-                MessageBox.Show("DBに接続できません", "セットアップして下さい", MessageBoxButton.OK, MessageBoxImage.Error);
-
-                DbPath = exeFolderName + "\\adomsdb.sqlite3";
-            }
-        }
-
-        /// <summary>
-        /// The path is used unquoted in the connection string, so a directory name containing a
-        /// semicolon would break it.
-        /// </summary>
-        protected override void OnConfiguring(DbContextOptionsBuilder options) => options.UseSqlite($"Data Source={DbPath}");
-
-        protected override void OnModelCreating(ModelBuilder modelBuilder)
-        {
-        }
-
-    }
-
-    //表の定義
-    public class Errorlist
-    {
-        /// <summary>
-        /// Errorlist repeats several Config columns by name (nm1, nm2, symbol, errornm, ihan,
-        /// doryoku), so its rows keep their values even if the Config row changes later.
-        /// </summary>
-        [Key]
-        public int erlistno { get; set; }
-        public string? uid { get; set; }
-        public System.Nullable<System.DateTime> hi { get; set; }
-        public System.Nullable<int> hino { get; set; }
-        public System.Nullable<int> configno { get; set; }
-        public string? nm1 { get; set; }
-        public string? nm2 { get; set; }
-
-        public string? symbol { get; set; }
-        public string? ww { get; set; }
-        public string? jnm { get; set; }
-        public string? unm { get; set; }
-        public string? kisanbi { get; set; }
-        public string? errornm { get; set; }
-        public string? ihan { get; set; }
-        public string? doryoku { get; set; }
-        public string? sthhmm { get; set; }
-        public string? errkbn { get; set; }
-        public System.Nullable<int> Sono { get; set; }
-        public string? nendo { get; set; }
     }
 }
