@@ -560,7 +560,7 @@ namespace ADOMS
             // h) for any other type. It is compared with the four-week total of 拘束時間Wなし divided by
             // 4.
             int iKijyun = 3900;
-            if (((ContentControl)TBjmtype).Content.ToString() == "乗合バス")
+            if (TBjmtype.Content.ToString() == "乗合バス")
             {
                 iKijyun = 3900;
             }

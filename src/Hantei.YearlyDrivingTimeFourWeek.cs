@@ -216,7 +216,7 @@ namespace ADOMS
                     worksheet.Range("B" + int_gyo + ":C" + int_gyo).Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
                     // TBjmtype is read through ContentControl.Content. A null Content would throw
                     // here and be reported by the outer catch.
-                    worksheet.Cell("D" + int_gyo).Value = ((ContentControl)TBjmtype).Content.ToString();
+                    worksheet.Cell("D" + int_gyo).Value = TBjmtype.Content.ToString();
                     worksheet.Cell("D" + int_gyo).Style.Font.SetBold(false).Font.SetFontSize(12);
                     worksheet.Cell("D" + int_gyo).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
                     worksheet.Range("D" + int_gyo + ":E" + int_gyo).Merge();

@@ -655,7 +655,7 @@ namespace ADOMS
                 finally
                 {
                     if (stream != null)
-                        ((IDisposable)stream).Dispose();
+                        stream.Dispose();
                 }
             }
             catch (Exception ex)

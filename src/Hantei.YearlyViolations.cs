@@ -427,7 +427,7 @@ namespace ADOMS
                 {
                     if (stream != null)
                     {
-                        ((IDisposable)stream).Dispose();
+                        stream.Dispose();
                     }
                 }
 

@@ -41,7 +41,7 @@ namespace ADOMS
             DPstart.Text = DPstartIn;
             TBsono.Text = TBsonoIn;
             // 出力先の初期値はダウンロードフォルダー
-            TBoutdir.Text = strDownPath.ToString();
+            TBoutdir.Text = strDownPath;
             TBkisanbi.Text = TBkisanbiIn;
             TBuid.Text = TBuidIn;
             //2段休息基準・乗務４週間最大値計算式・拘束時間計算規則

@@ -101,21 +101,21 @@ namespace Adoms
                 // under review.
                 if (GetYMD != StYMDchk && GetYMD != EdYMD)
                 {
-                    if (dr["拘束15H超"].ToString() == strNG.ToString()) { intKs15 = intKs15 + 1; }
-                    if (dr["拘束Wｶ"].ToString() == strNG.ToString()) { intKsW = intKsW + 1; }
+                    if (dr["拘束15H超"].ToString() == strNG) { intKs15 = intKs15 + 1; }
+                    if (dr["拘束Wｶ"].ToString() == strNG) { intKsW = intKsW + 1; }
                     // This counter counts a day once even when both binding checks fail. A day
                     // that breaks both rules adds 1 here but 1 to each of intKs15 and intKsW.
-                    if (dr["拘束15H超"].ToString() == strNG.ToString() || dr["拘束Wｶ"].ToString() == strNG.ToString()) { intKs0 = intKs0 + 1; }
-                    if (dr["休息9H未"].ToString() == strNG.ToString()) { intQs9 = intQs9 + 1; }
-                    if (dr["休息分休不足"].ToString() == strNG.ToString()) { intBkNaka = intBkNaka + 1; }
-                    if (dr["休息分休後不足"].ToString() == strNG.ToString()) { intBkGo = intBkGo + 1; }
-                    if (dr["フェリー減算休息"].ToString() == strNG.ToString()) { intFeQs = intFeQs + 1; }
-                    if (dr["フェリー下船拘束"].ToString() == strNG.ToString()) { intFeGs = intFeGs + 1; }
-                    if (dr["連続運転4H超"].ToString() == strNG.ToString()) { intUn4 = intUn4 + 1; }
+                    if (dr["拘束15H超"].ToString() == strNG || dr["拘束Wｶ"].ToString() == strNG) { intKs0 = intKs0 + 1; }
+                    if (dr["休息9H未"].ToString() == strNG) { intQs9 = intQs9 + 1; }
+                    if (dr["休息分休不足"].ToString() == strNG) { intBkNaka = intBkNaka + 1; }
+                    if (dr["休息分休後不足"].ToString() == strNG) { intBkGo = intBkGo + 1; }
+                    if (dr["フェリー減算休息"].ToString() == strNG) { intFeQs = intFeQs + 1; }
+                    if (dr["フェリー下船拘束"].ToString() == strNG) { intFeGs = intFeGs + 1; }
+                    if (dr["連続運転4H超"].ToString() == strNG) { intUn4 = intUn4 + 1; }
                     // The triangle mark for an unavoidable case is counted in the same total as a
                     // plain NG.
-                    if (dr["連続運転4H超"].ToString() == strSANKAKU.ToString()) { intUn4 = intUn4 + 1; }//20241213やむを得ない場合
-                    if (dr["運転2平均超"].ToString() == strNG.ToString()) { intU2He9 = intU2He9 + 1; }
+                    if (dr["連続運転4H超"].ToString() == strSANKAKU) { intUn4 = intUn4 + 1; }//20241213やむを得ない場合
+                    if (dr["運転2平均超"].ToString() == strNG) { intU2He9 = intU2He9 + 1; }
                 }
                 // This is a provisional count of days that carry a split-rest mark. It is replaced
                 // at 172 when a split-rest period marker row exists.
@@ -530,7 +530,7 @@ namespace Adoms
                     }
                     else
                     {
-                        UnkouN.unixtimest = int.Parse(lib.GetUnixTime(dr["開始日"].ToString(), dr["開始時刻"].ToString()).ToString());
+                        UnkouN.unixtimest = lib.GetUnixTime(dr["開始日"].ToString(), dr["開始時刻"].ToString());
                     }
 
                     if (dr["終了分"].ToString() == "")
@@ -539,7 +539,7 @@ namespace Adoms
                     }
                     else
                     {
-                        UnkouN.unixtimeed = int.Parse(lib.GetUnixTime(dr["終了日"].ToString(), dr["終了時刻"].ToString()).ToString());
+                        UnkouN.unixtimeed = lib.GetUnixTime(dr["終了日"].ToString(), dr["終了時刻"].ToString());
                     }
 
                     if (dr["連続運転"].ToString() == "") { dr["連続運転"] = "0"; }
@@ -622,7 +622,7 @@ namespace Adoms
                         }
                         else
                         {
-                            upddata.unixtimest = int.Parse(lib.GetUnixTime(dr["開始日"].ToString(), dr["開始時刻"].ToString()).ToString());
+                            upddata.unixtimest = lib.GetUnixTime(dr["開始日"].ToString(), dr["開始時刻"].ToString());
                         }
 
                         if (dr["終了分"].ToString() == "")
@@ -631,7 +631,7 @@ namespace Adoms
                         }
                         else
                         {
-                            upddata.unixtimeed = int.Parse(lib.GetUnixTime(dr["終了日"].ToString(), dr["終了時刻"].ToString()).ToString());
+                            upddata.unixtimeed = lib.GetUnixTime(dr["終了日"].ToString(), dr["終了時刻"].ToString());
                         }
 
                         if (dr["連続運転"].ToString() == "") { dr["連続運転"] = "0"; }

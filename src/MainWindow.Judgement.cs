@@ -2450,7 +2450,7 @@ namespace Adoms
                     dr_basic["休息期間勤務直後"] = "";
                 }
                 // intQs counts days with any rest NG mark. It is not reset in this method.
-                if (dr_basic["休息9H未"].ToString() == strNG.ToString() || dr_basic["休息分休不足"].ToString() == strNG.ToString() || dr_basic["休息分休後不足"].ToString() == strNG.ToString())
+                if (dr_basic["休息9H未"].ToString() == strNG || dr_basic["休息分休不足"].ToString() == strNG || dr_basic["休息分休後不足"].ToString() == strNG)
                 {
                     intQs++;
                 }

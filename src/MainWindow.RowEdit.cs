@@ -402,7 +402,7 @@ namespace Adoms
                 dworow = dtk.Select("勤務No = '" + Kno.Text + "'");
                 for (int dtint = 0; dtint < dworow.Length; dtint++)
                 {
-                    DataRow dr2 = (DataRow)dworow[dtint];
+                    DataRow dr2 = dworow[dtint];
                     dr2["日付"] = dtwk.ToString("yyyy/MM/dd");
                     dr2["出勤形態"] = SKinmu.Text;
                     dr2["乗務形態"] = Jmkei.Text;
@@ -678,8 +678,8 @@ namespace Adoms
                             dr["開始分"] = lib.GetMmPos_UnixTime(dtwk.ToString("yyyy/MM/dd"), intwk1s);
                             dr["終了分"] = lib.GetMmPos_UnixTime(dtwk.ToString("yyyy/MM/dd"), intwk1e);
                             dr["並び"] = "5";
-                            dr["通算開始"] = int.Parse(lib.GetUnixTime(dr["開始日"].ToString(), dr["開始時刻"].ToString()).ToString());
-                            dr["通算終了"] = int.Parse(lib.GetUnixTime(dr["終了日"].ToString(), dr["終了時刻"].ToString()).ToString());
+                            dr["通算開始"] = lib.GetUnixTime(dr["開始日"].ToString(), dr["開始時刻"].ToString());
+                            dr["通算終了"] = lib.GetUnixTime(dr["終了日"].ToString(), dr["終了時刻"].ToString());
                             dtk.Rows.Add(dr);
                         }
                     }
@@ -745,7 +745,7 @@ namespace Adoms
                                 }
                                 else
                                 {
-                                    dr["通算開始"] = int.Parse(lib.GetUnixTime(dr["開始日"].ToString(), dr["開始時刻"].ToString()).ToString());
+                                    dr["通算開始"] = lib.GetUnixTime(dr["開始日"].ToString(), dr["開始時刻"].ToString());
                                 }
 
                                 if (dr["終了分"].ToString() == "")
@@ -754,7 +754,7 @@ namespace Adoms
                                 }
                                 else
                                 {
-                                    dr["通算終了"] = int.Parse(lib.GetUnixTime(dr["終了日"].ToString(), dr["終了時刻"].ToString()).ToString());
+                                    dr["通算終了"] = lib.GetUnixTime(dr["終了日"].ToString(), dr["終了時刻"].ToString());
                                 }
                                 dtk.Rows.Add(dr);
                             }

@@ -213,7 +213,7 @@ namespace Adoms
                                 // Only null checks stand behind these branches. 開始分 and 終了分 were
                                 // just set from numbers, so in practice only the GetUnixTime
                                 // branch runs.
-                                dataRow["通算開始"] = int.Parse(lib.GetUnixTime(dataRow["開始日"].ToString(), dataRow["開始時刻"].ToString()).ToString());
+                                dataRow["通算開始"] = lib.GetUnixTime(dataRow["開始日"].ToString(), dataRow["開始時刻"].ToString());
                             }
 
                             // 新規登録時は通番にnullを
@@ -223,7 +223,7 @@ namespace Adoms
                             }
                             else
                             {
-                                dataRow["通算終了"] = int.Parse(lib.GetUnixTime(dataRow["終了日"].ToString(), dataRow["終了時刻"].ToString()).ToString());
+                                dataRow["通算終了"] = lib.GetUnixTime(dataRow["終了日"].ToString(), dataRow["終了時刻"].ToString());
                             }
 
                             // The new row is added after the old one is deleted. A later select by
@@ -242,8 +242,8 @@ namespace Adoms
             {
                 if (rows["種別"].ToString() == "始業")
                 {
-                    rows["終了時刻"] = (object)strKSttime;
-                    rows["終了日"] = (object)strKSday;
+                    rows["終了時刻"] = strKSttime;
+                    rows["終了日"] = strKSday;
 
                     int intTt1h = lib.CalcTPosM(rows["開始時刻"].ToString());
                     DateTime dtWk2S = DateTime.Parse(rows["開始日"].ToString());
@@ -262,7 +262,7 @@ namespace Adoms
                     // The new duration of the shortened shift runs from its original start to the
                     // start of the split row.
                     string strTimeSpanh = lib.SetHHMM2(intTt2h - intTt1h);
-                    rows["時間"] = (object)strTimeSpanh;
+                    rows["時間"] = strTimeSpanh;
                 }
             }
 
@@ -302,8 +302,8 @@ namespace Adoms
                 if (int.Parse(rows["開始分"].ToString()) >= a)
                 {
 
-                    rows["日付"] = (object)dtedh.ToString("yyyy/MM/dd");
-                    rows["曜日"] = (object)dtedh.ToString("ddd");
+                    rows["日付"] = dtedh.ToString("yyyy/MM/dd");
+                    rows["曜日"] = dtedh.ToString("ddd");
 
                     DateTime dtWk2S = DateTime.Parse(rows["開始日"].ToString());
                     dtWk2 = DateTime.Parse(rows["終了日"].ToString());
@@ -317,7 +317,7 @@ namespace Adoms
 
                     rows["開始分"] = intTt1;
                     rows["終了分"] = intTt2;
-                    rows["運行"] = (object)intWkUnkai.ToString();
+                    rows["運行"] = intWkUnkai.ToString();
                 }
             }
 
@@ -528,7 +528,7 @@ namespace Adoms
                                 }
                                 else
                                 {
-                                    dataRow["通算開始"] = int.Parse(lib.GetUnixTime(dataRow["開始日"].ToString(), dataRow["開始時刻"].ToString()).ToString());
+                                    dataRow["通算開始"] = lib.GetUnixTime(dataRow["開始日"].ToString(), dataRow["開始時刻"].ToString());
                                 }
 
                                 // 新規登録時は通番にnullを
@@ -538,7 +538,7 @@ namespace Adoms
                                 }
                                 else
                                 {
-                                    dataRow["通算終了"] = int.Parse(lib.GetUnixTime(dataRow["終了日"].ToString(), dataRow["終了時刻"].ToString()).ToString());
+                                    dataRow["通算終了"] = lib.GetUnixTime(dataRow["終了日"].ToString(), dataRow["終了時刻"].ToString());
                                 }
 
                                 dtk.Rows.Add(dataRow);
@@ -563,8 +563,8 @@ namespace Adoms
             {
                 if (rows["種別"].ToString() == "始業")
                 {
-                    rows["終了時刻"] = (object)strKSttime;
-                    rows["終了日"] = (object)strKSday;
+                    rows["終了時刻"] = strKSttime;
+                    rows["終了日"] = strKSday;
 
                     intTt1 = lib.CalcTPosM(rows["開始時刻"].ToString());
                     DateTime dtWk2S = DateTime.Parse(rows["開始日"].ToString());
@@ -579,7 +579,7 @@ namespace Adoms
                     }
 
                     strTimeSpan = lib.SetHHMM2(intTt2 - intTt1);
-                    rows["時間"] = (object)strTimeSpan;
+                    rows["時間"] = strTimeSpan;
                 }
             }
 
@@ -619,8 +619,8 @@ namespace Adoms
                 // moved as well.
                 if (int.Parse(rows["開始分"].ToString()) >= a)
                 {
-                    rows["日付"] = (object)dtedh.ToString("yyyy/MM/dd");
-                    rows["曜日"] = (object)dtedh.ToString("ddd");
+                    rows["日付"] = dtedh.ToString("yyyy/MM/dd");
+                    rows["曜日"] = dtedh.ToString("ddd");
 
                     DateTime dtWk2S = DateTime.Parse(rows["開始日"].ToString());
                     dtWk2 = DateTime.Parse(rows["終了日"].ToString());

@@ -18,7 +18,7 @@ namespace DRABERIX
             InitializeComponent();
 
             // 初期フォルダをテキストボックスに表示
-            TBindir.Text = strDownPath.ToString();
+            TBindir.Text = strDownPath;
 
             // テーブルデータ変数にコピー
             dtk = dtkIn.Copy();
