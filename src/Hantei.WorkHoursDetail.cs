@@ -156,7 +156,7 @@ namespace ADOMS
                 // The heading row is 60 high and each heading is merged over two rows (iRow to
                 // sRow). This gives room for the multi-line labels built with \r\n.
                 ws.Rows(iRow.ToString()).Height = 60;
-                // sRow is the second heading row. After line 249, iRow points at it, and the
+                // sRow is the second heading row. Once the headings are written, iRow points at it, and the
                 // loop's first increment places the first data row just below.
                 sRow = iRow + 1;
                 ws.Cell("B" + iRow).Value = "日";
@@ -304,7 +304,7 @@ namespace ADOMS
                 int sum_sittingTime3 = 0;
                 int sum_addTime3 = 0;
                 int sum_sonotaTime3 = 0;
-                // file is only given a value by the using block at line 706, which disposes it
+                // file is only given a value by the using block at the end, which disposes it
                 // when the block ends.
                 MemoryStream file = default;
                 string fnm;
@@ -589,7 +589,7 @@ namespace ADOMS
                         ws.Cell("P" + iRow).Style.Alignment.Vertical = XLAlignmentVerticalValues.Center;
                         ws.Range("P" + iRow + ":P" + iRow).Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
                         ws.Range("P" + iRow + ":P" + iRow).Style.Fill.BackgroundColor = XLColor.LightGreen;
-                        // Resetting cnt makes the next data row start a fresh week at line 288.
+                        // Resetting cnt makes the next data row start a fresh week (cnt == 0 in the loop).
                         cnt = 0;
                     }
                 }

@@ -118,7 +118,7 @@ namespace Adoms
                     if (dr["運転2平均超"].ToString() == strNG) { intU2He9 = intU2He9 + 1; }
                 }
                 // This is a provisional count of days that carry a split-rest mark. It is replaced
-                // at 172 when a split-rest period marker row exists.
+                // further down when a split-rest period marker row exists.
                 if (GetYMD != StYMDchk && GetYMD != EdYMD && dr["休息分休不足"].ToString() != "") { intKnmuBnQ = intKnmuBnQ + 1; }
                 if (dr["連運外"].ToString() != "" && int.Parse(dr["連運外"].ToString()) > 0) { intRenUnYamuKen = intRenUnYamuKen + 1; }
                 // Each day flagged as an unforeseeable event adds one row to the error list, using

@@ -1143,7 +1143,7 @@ namespace Adoms
                 {
                     TP = TP + arr3[j];
                 }
-                // The TP totals built here are reset and recomputed at 983, so only TP2 from this
+                // The TP totals built here are reset and recomputed just below, so only TP2 from this
                 // block is used.
                 if (href > 0)
                 {
@@ -2052,7 +2052,7 @@ namespace Adoms
                 dr_basic["休息分休後不足"] = strMK.ToString();
 
                 // A ferry day re-adds split rest and ferry time to YAS. YAS has already been reset
-                // at 1640 when split rest was taken, so the totals differ from the earlier column.
+                // above when split rest was taken, so the totals differ from the earlier column.
                 int feritime = lib.CalcTPosM(dr_basic["フェリー時間合計"].ToString());
                 if (feritime > 0)
                 {
@@ -2411,7 +2411,7 @@ namespace Adoms
                 {
                     intKakuKaminKsTm += lib.CalcTPosM(dr_basic["拘束時間Wなし"].ToString());
                 }
-                // intKakuKaminSuu is cleared at 147 and only counts up within one call, across all
+                // intKakuKaminSuu is cleared before the main pass and only counts up within one call, across all
                 // rows of the period.
                 if (dr_basic["乗務形態"].ToString() == "隔日（24H）")
                 {
