@@ -414,7 +414,7 @@ namespace ADOMS
                 ent = new Context();
                 //入力された条件にて検索
                 //条件一致した判定テーブルデータ
-                Vuntensyas = ent.Vuntensya.Where(t => t.Sono.Equals(TBsono.Text)).OrderByDescending(t => t.Uid).ToList(); //20230256 形式を乗務年間表（４週区切）と同じにする
+                Vuntensyas = ent.Vuntensya.Where(t => t.Sono.Equals(TBsono.Text)).OrderByDescending(t => t.Uid).ToList(); //形式を乗務年間表（４週区切）と同じにする
                 foreach (Vuntensya untensya in Vuntensyas)
                 {
                     //運転者テーブルデータを画面DataGridにセット

@@ -151,7 +151,7 @@ namespace ADOMS
         }
 
         /// <summary>
-        /// Never assigned in the code shown; it stays null until set elsewhere.
+        /// Each search and print method sets it to a new Context before it reads the database.
         /// </summary>
         Adoms.Context ent;
         DataTable dthantei = new DataTable();
