@@ -467,9 +467,9 @@ namespace ADOMS
                     // These limits are in hours and are compared against minute totals × 60. The
                     // two weekly limits apply to each four-week block total, and the two annual
                     // limits apply to the 13-block sum. They are set afresh for every driver.
-                    int 上限週80 = 160;
-                    int 上限週90 = 176;
-                    int 上限年3300 = 2080;
+                    int 上限4週 = 160;
+                    int 上限4週延長 = 176;
+                    int 上限年 = 2080;
                     int 上限年運転時間最大 = 2080;
 
                     #region 画面表示の初期化
@@ -506,7 +506,7 @@ namespace ADOMS
                         // This is a strict comparison. 160 × 60 = 9600 minutes exactly is not a
                         // breach, and 9601 is. A block that passes this check always gets intIhan
                         // = 1 and counts toward int_syuIhanFg, whatever the vehicle type.
-                        if (intJikan[int_koumoku] > 上限週80 * 60)
+                        if (intJikan[int_koumoku] > 上限4週 * 60)
                         {
                             intIhan[int_koumoku] = 1;
                             int_syuIhanFg++;
@@ -570,7 +570,7 @@ namespace ADOMS
                                     lib.InsertErrorlist("Y", dr["運転者ID"].ToString(), saisinbi, Year, 6
                                         , TBsono.Text, 1, "×", ""
                                         , TBSosikinm.Text, dr["運転者名"].ToString(), TBkisanbi.Text, ""
-                                        , 上限週80.ToString() + "時間超過４週の連続４回超過");
+                                        , 上限4週.ToString() + "時間超過４週の連続４回超過");
                                 }
                             }
                             if (strTypeMode == "tk")
@@ -580,7 +580,7 @@ namespace ADOMS
                                 {
                                     lib.InsertErrorlist("Y", dr["運転者ID"].ToString(), saisinbi, Year, 2
                                         , TBsono.Text, 1, "×", "", TBSosikinm.Text, dr["運転者名"].ToString()
-                                        , TBkisanbi.Text, "", 上限週80.ToString() + "時間超過");
+                                        , TBkisanbi.Text, "", 上限4週.ToString() + "時間超過");
                                 }
 
                                 // The "tk" run rule matches "tr": it fires once at exactly the
@@ -590,7 +590,7 @@ namespace ADOMS
                                     int_youhi++;
                                     lib.InsertErrorlist("Y", dr["運転者ID"].ToString(), saisinbi, Year, 6
                                         , TBsono.Text, 1, "×", "", TBSosikinm.Text, dr["運転者名"].ToString()
-                                        , TBkisanbi.Text, "", 上限週80.ToString() + "時間超過月の連続３回超過");
+                                        , TBkisanbi.Text, "", 上限4週.ToString() + "時間超過月の連続３回超過");
                                 }
 
                             }
@@ -608,7 +608,7 @@ namespace ADOMS
                         // 10560 minutes has already passed the 9600 test, so it is counted in
                         // int_syuIhanFg and the run counter too. Setting intIhan to 2 here
                         // overwrites the 1, so such a cell is coloured red, not blue.
-                        if (intJikan[int_koumoku] > 上限週90 * 60)
+                        if (intJikan[int_koumoku] > 上限4週延長 * 60)
                         {
                             intIhan[int_koumoku] = 2;
                             // This counts blocks over the higher limit. It is kept per driver and
@@ -648,7 +648,7 @@ namespace ADOMS
                                     lib.InsertErrorlist("Y", dr["運転者ID"].ToString(), saisinbi, Year, 4
                                         , TBsono.Text, 1, "×", ""
                                         , TBSosikinm.Text, dr["運転者名"].ToString(), TBkisanbi.Text, ""
-                                        , 上限週90.ToString() + "時間超過");
+                                        , 上限4週延長.ToString() + "時間超過");
                                 }
 
                             }
@@ -663,7 +663,7 @@ namespace ADOMS
 
                     // The limit is 2080 × 60 = 124800 minutes. Only the total across the 13 blocks
                     // is compared; individual blocks play no part here.
-                    if (yuen > 上限年3300 * 60)
+                    if (yuen > 上限年 * 60)
                     {
                         int_hansyu = 1;
                         if (CHksencyo.IsChecked == false)

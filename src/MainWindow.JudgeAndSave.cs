@@ -449,7 +449,7 @@ namespace Adoms
             }
 
             //拘束時間が該当の１号チェック
-            if (strTypeMode == "tk") { calcHantei_tr(); }
+            if (strTypeMode == "tk") { calcHantei_tk(); }
 
             ////ここまで
 

@@ -682,7 +682,7 @@ namespace Adoms
                 DateTime choi = DateTime.Parse(dr_basic["日付"].ToString());
                 DateTime nextD = choi.AddDays(1);
                 DateTime nextD2 = choi.AddDays(2);
-                string bbb = dr_basic["運行"].ToString();
+                string strUnkou = dr_basic["運行"].ToString();
                 foreach (DataRow drk in dtk.Select("", "日付,運行,開始分"))
                 {
                     olddt = DateTime.Parse(drk["日付"].ToString());
@@ -690,9 +690,9 @@ namespace Adoms
                     {
                         // For a second trip, only records of trip 2 on the anchor day are counted.
                         // For any other trip, all trips of the day are counted.
-                        if (bbb == "2")
+                        if (strUnkou == "2")
                         {
-                            if (drk["運行"].ToString() == bbb)
+                            if (drk["運行"].ToString() == strUnkou)
                             {
                                 // stk1 is the first 始業 minute found on the anchor day, because it
                                 // is only set while still 0.
@@ -771,9 +771,9 @@ namespace Adoms
                     olddt = DateTime.Parse(drk["日付"].ToString());
                     if (olddt == choi)
                     {
-                        if (bbb == "2")
+                        if (strUnkou == "2")
                         {
-                            if (drk["運行"].ToString() == bbb)
+                            if (drk["運行"].ToString() == strUnkou)
                             {
                                 if ((drk["種別"].ToString() == "始業") && (stk2 == 0))
                                 {
@@ -1210,7 +1210,7 @@ namespace Adoms
                 // judgement column.
                 int TChou = int.Parse(sMsg[17]);
                 String[] ccQs = lib.LookupConfig(1);
-                int temkm = 0;
+                int intKijun = 0;
                 // Overnight long-distance days use their own rules and a 16-hour (960-minute)
                 // restraint limit instead of the ordinary ones.
                 if ((dr_basic["宿長日"].ToString() != "") && (dr_basic["宿長運行"].ToString() != ""))
@@ -1233,8 +1233,8 @@ namespace Adoms
                             ccQs = lib.LookupConfig(12);
                             // The config limit is in hours; times 60 gives minutes for comparison
                             // with CalcTPosM.
-                            temkm = int.Parse(ccQs[17]) * 60;
-                            if (lib.CalcTPosM(dr_basic["拘束時間Wあり"].ToString()) > temkm)
+                            intKijun = int.Parse(ccQs[17]) * 60;
+                            if (lib.CalcTPosM(dr_basic["拘束時間Wあり"].ToString()) > intKijun)
                             {
                                 strMK = ccQs[15];
                                 DataRow dri = dtberror.NewRow();
@@ -1262,8 +1262,8 @@ namespace Adoms
                             // only once.
                             if (lib.CalcTPosM(dr_basic["拘束時間Wあり"].ToString()) > 960) { intSCSuu++; }
                             ccQs = lib.LookupConfig(13);
-                            temkm = int.Parse(ccQs[17]);
-                            if (intSCSuu > temkm)
+                            intKijun = int.Parse(ccQs[17]);
+                            if (intSCSuu > intKijun)
                             {
                                 strMK = ccQs[15];
                                 DataRow dri = dtberror.NewRow();
@@ -1291,9 +1291,9 @@ namespace Adoms
                     if ((dr_basic["休息期間合計"].ToString() != "") && (dr_basic["休息期間合計"].ToString() != null))
                     {
                         ccQs = lib.LookupConfig(14);
-                        temkm = int.Parse(ccQs[17]) * 60;
+                        intKijun = int.Parse(ccQs[17]) * 60;
                         // Minimum rest on an overnight day. The config value is in hours.
-                        if (lib.CalcTPosM(dr_basic["休息期間合計"].ToString()) < temkm)
+                        if (lib.CalcTPosM(dr_basic["休息期間合計"].ToString()) < intKijun)
                         {
                             strMK = ccQs[15];
                             DataRow dri = dtberror.NewRow();
@@ -1328,8 +1328,8 @@ namespace Adoms
                             intSCSuuQs++;
                         }
                         ccQs = lib.LookupConfig(16);
-                        // temkm is read here but the count is compared with the fixed value 2.
-                        temkm = int.Parse(ccQs[17]);
+                        // intKijun is read here but the count is compared with the fixed value 2.
+                        intKijun = int.Parse(ccQs[17]);
                         if (intSCSuuQs > 2)
                         {
                             strMK = ccQs[15];
@@ -1359,8 +1359,8 @@ namespace Adoms
                     if ((intSCSuuQs > 0) && (dr_basic["宿長帰着"].ToString() == "着") && (dr_basic["休息期間合計"].ToString() != ""))
                     {
                         ccQs = lib.LookupConfig(15);
-                        temkm = int.Parse(ccQs[17]) * 60;
-                        if (lib.CalcTPosM(dr_basic["休息期間合計"].ToString()) < temkm)
+                        intKijun = int.Parse(ccQs[17]) * 60;
+                        if (lib.CalcTPosM(dr_basic["休息期間合計"].ToString()) < intKijun)
                         {
                             strMK = ccQs[15];
                             DataRow dri = dtberror.NewRow();
@@ -2084,12 +2084,12 @@ namespace Adoms
                             case "2人（28H）":
                                 {
                                     sMsg = lib.LookupConfig(43);
-                                    temkm = int.Parse(sMsg[17]) * 60;
+                                    intKijun = int.Parse(sMsg[17]) * 60;
                                     if (strTypeMode == "bu")
                                     {
-                                        temkm = 5 * 60;
+                                        intKijun = 5 * 60;
                                     }
-                                    if (feritime < temkm)
+                                    if (feritime < intKijun)
                                     {
                                         strMK = sMsg[15];
                                         DataRow dri = dtberror.NewRow();
@@ -2117,8 +2117,8 @@ namespace Adoms
                             case "隔日（21H）":
                                 {
                                     sMsg = lib.LookupConfig(44);
-                                    temkm = int.Parse(sMsg[17]) * 60;
-                                    if (feritime < temkm)
+                                    intKijun = int.Parse(sMsg[17]) * 60;
+                                    if (feritime < intKijun)
                                     {
                                         strMK = sMsg[15];
                                         DataRow dri = dtberror.NewRow();
@@ -2150,8 +2150,8 @@ namespace Adoms
                                     if (lib.CalcTPosM(dr_basic["仮眠時間合計"].ToString()) >= (60 * 4))
                                     {
                                         sMsg = lib.LookupConfig(37);
-                                        temkm = int.Parse(sMsg[17]) * 60;
-                                        if (feritime < temkm)
+                                        intKijun = int.Parse(sMsg[17]) * 60;
+                                        if (feritime < intKijun)
                                         {
                                             strMK = sMsg[15];
                                             DataRow dri = dtberror.NewRow();
@@ -2175,8 +2175,8 @@ namespace Adoms
                                         }
                                     }
                                     sMsg = lib.LookupConfig(44);
-                                    temkm = int.Parse(sMsg[17]) * 60;
-                                    if (feritime < temkm)
+                                    intKijun = int.Parse(sMsg[17]) * 60;
+                                    if (feritime < intKijun)
                                     {
                                         strMK = sMsg[15];
                                         DataRow dri = dtberror.NewRow();
@@ -2204,8 +2204,8 @@ namespace Adoms
                             case "1人":
                                 {
                                     sMsg = lib.LookupConfig(41);
-                                    temkm = int.Parse(sMsg[17]) * 60;
-                                    if (feritime < temkm)
+                                    intKijun = int.Parse(sMsg[17]) * 60;
+                                    if (feritime < intKijun)
                                     {
                                         strMK = sMsg[15];
                                         DataRow dri = dtberror.NewRow();
@@ -2320,8 +2320,8 @@ namespace Adoms
                     if (dr_basic[2].ToString() == "隔日（24H）")
                     {
                         sMsg = lib.LookupConfig(37);
-                        temkm = int.Parse(sMsg[17]) * 60;
-                        if (kyusokuTm < temkm)
+                        intKijun = int.Parse(sMsg[17]) * 60;
+                        if (kyusokuTm < intKijun)
                         {
                             strMK = sMsg[15];
                             DataRow dri = dtberror.NewRow();
@@ -2549,13 +2549,13 @@ namespace Adoms
 
                 // 270 minutes is 4.5 hours. Unavoidable continuous driving longer than that is
                 // still logged, under config 23.
-                int xxx = 270;
+                int intYamuLimit = 270;
                 foreach (DataRow dr in dtk.Select("日付 = '" + stD.ToString("yyyy/MM/dd") + "' and 運行 = '" + dr_basic["運行"].ToString() + "'", "日付,運行,開始分"))
                 {
                     if (dr["種別"].ToString() == "運転" &&
                         dr["事由"].ToString().Equals(strYamu) &&
                         dr["判定連運"].ToString() == strNG
-                        && lib.CalcTPosM(dr["時間"].ToString()) > xxx
+                        && lib.CalcTPosM(dr["時間"].ToString()) > intYamuLimit
                         )
                     {
                         strMK = strNG;

@@ -290,7 +290,7 @@ namespace Adoms
                 {
                     LblMsg.Content = LblMsg.Content?.ToString() + "始業時刻と終業時刻が逆転しています\r\n";
                 }
-                int strTime = lib.CalcTPosM(kshhmm.Text);
+                int intTime = lib.CalcTPosM(kshhmm.Text);
                 if (Syubet.Text == "分休")
                 {
                     int intBunkyuH = 180;
@@ -302,7 +302,7 @@ namespace Adoms
                     }
                     // A split rest under 3 hours (4 hours in bu mode) is rejected. A zero-length
                     // one is not flagged.
-                    if (strTime < intBunkyuH && strTime > 0)
+                    if (intTime < intBunkyuH && intTime > 0)
                     {
                         LblMsg.Content = LblMsg.Content?.ToString() + "分休は" + strBunkyuN.ToString() + "時間以上必要です\r\n";
                         if (MessageBox.Show("分割休息の要件を満たさない為、その他に変更します(m014)",

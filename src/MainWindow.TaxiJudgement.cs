@@ -29,7 +29,7 @@ namespace Adoms
         /// column 17 of its config row, and column 15 holds the symbol copied into strMK and the
         /// error row.
         /// </summary>
-        private void calcHantei_tr()
+        private void calcHantei_tk()
         {
             int bufhmin = 0;
 
@@ -41,7 +41,7 @@ namespace Adoms
             // The counting period runs from the date picked in DPstart to the date GetKisanmmed
             // returns for it. Both strings must parse as dates, or DateTime.Parse throws before
             // any check runs.
-            DateTime strDate = DateTime.Parse(DPstart.Text);
+            DateTime startDate = DateTime.Parse(DPstart.Text);
             DateTime endDate = DateTime.Parse(lib.GetKisanmmed(DPstart.Text));
             int w_chk1 = 0;
             int w_chk2 = 0;
@@ -56,12 +56,12 @@ namespace Adoms
             int[,] w_tasu_ary = new int[100, 3];
             int w_tasu_ary_idx = 0;
             // The first pass only counts, so the totals are complete before the second pass
-            // reports anything. Rows outside strDate..endDate are skipped here, which means the
+            // reports anything. Rows outside startDate..endDate are skipped here, which means the
             // counts cover the chosen period only.
             foreach (DataRow dr in dthantei.Select("", "日付,運行"))
             {
                 w_date = DateTime.Parse(dr["日付"].ToString());
-                if (strDate <= w_date && endDate >= w_date)
+                if (startDate <= w_date && endDate >= w_date)
                 {
                     //車庫待ち日勤で拘束時間16H以上　回数合算
                     if (dr["乗務形態"].ToString() == "車庫待ち日勤" && lib.CalcTPosM(dr["拘束時間Wなし"].ToString()) > 16 * 60)

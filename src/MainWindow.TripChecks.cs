@@ -769,13 +769,13 @@ namespace Adoms
 
             string uid = TBuid.Text;
             string jmkeiO = "";
-            string syubetO = "";
+            string unkouO = "";
             string syubet1 = "";
-            string jiyuu1 = "";
-            string syukuhaku1 = "";
-            string somi1 = "";
-            string skm1 = "";
-            string ekm1 = "";
+            string sthhmm1 = "";
+            string edhhmm1 = "";
+            string jikan1 = "";
+            string sthi1 = "";
+            string edhi1 = "";
             int st = 0, ed = 0, edwk = 0;
             int intJyourei = 0; int intvlu=0;
 
@@ -799,13 +799,13 @@ namespace Adoms
                             else
                             {
                                 jmkeiO = dr[2].ToString();
-                                syubetO = dr[3].ToString();
+                                unkouO = dr[3].ToString();
                                 syubet1 = "終業";
-                                jiyuu1 = dr[6].ToString();
-                                syukuhaku1 = dr[6].ToString();
-                                somi1 = "";
-                                skm1 = dr[11].ToString();
-                                ekm1 = dr[11].ToString();
+                                sthhmm1 = dr[6].ToString();
+                                edhhmm1 = dr[6].ToString();
+                                jikan1 = "";
+                                sthi1 = dr[11].ToString();
+                                edhi1 = dr[11].ToString();
                                 intJyourei = int.Parse(dr["終了分"].ToString());
                             }
                         }
@@ -881,15 +881,15 @@ namespace Adoms
                 dwk[0] = dtwk.ToString("yyyy/MM/dd");
                 dwk[1] = dtwk.ToString("ddd");
                 dwk[2] = jmkeiO;
-                dwk[3] = syubetO;
+                dwk[3] = unkouO;
                 dwk[4] = syubet1;
-                dwk[5] = jiyuu1;
-                dwk[6] = syukuhaku1;
-                dwk[7] = somi1;
+                dwk[5] = sthhmm1;
+                dwk[6] = edhhmm1;
+                dwk[7] = jikan1;
                 dwk[8] = intNo.ToString("000");
                 dwk[9] = "0";
-                dwk[10] = skm1;
-                dwk[11] = ekm1;
+                dwk[10] = sthi1;
+                dwk[11] = edhi1;
                 // 99999 as the start minute sorts the regenerated end-of-work row after every real
                 // row.
                 dwk[12] = "99999";

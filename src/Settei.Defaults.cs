@@ -71,7 +71,7 @@ namespace ADOMS
         /// <param name="e"></param>
         private void BU284_Click(object sender, RoutedEventArgs e)
         {
-            System.Windows.Media.Brush DP = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(255, 255, 255));
+            System.Windows.Media.Brush brWhite = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(255, 255, 255));
             // A strTypeMode value other than "tr", "bu" or "tk" leaves every field unchanged.
             switch (strTypeMode)
             {
@@ -111,7 +111,7 @@ namespace ADOMS
                         // whatever it put there, and the white brush is applied to that box.
                         SetNentotal();
                         TBhrtm.Text = "3300";
-                        TBhrtm.Background = DP;
+                        TBhrtm.Background = brWhite;
                     }
                     break;
                 // For "bu" both CHksencyo branches write 281; after them the 65 and 40 fields are
