@@ -21,32 +21,32 @@ namespace ADOMS
             // every call, so a value that drops back under its limit loses the red it got earlier.
             SolidColorBrush brusRE = new(Color.FromRgb(255, 50, 0));
             SolidColorBrush brusWH = new(Color.FromRgb(255, 255, 255));
-            int ii = 0;
-            int jj = 0;
-            int kk = 0;
-            int ll = 0;
-            int mm = 0;
-            int nn = 0;
-            int oo = 0;
-            int pp = 0;
-            int qq = 0;
-            int rr = 0;
-            int ss = 0;
-            int tt = 0;
-            int uu = 0;
-            int vv = 0;
-            int ww = 0;
-            int xx = 0;
-            int yy = 0;
-            int zz = 0;
-            int aaa = 0;
-            int bbb = 0;
-            int ccc = 0;
-            int ddd = 0;
-            int eee = 0;
-            int fff = 0;
-            int ggg = 0;
-            int hhh = 0;
+            int hrtm01 = 0;
+            int hrtm02 = 0;
+            int hrtm03 = 0;
+            int hrtm04 = 0;
+            int hrtm05 = 0;
+            int hrtm06 = 0;
+            int hrtm07 = 0;
+            int hrtm08 = 0;
+            int hrtm09 = 0;
+            int hrtm10 = 0;
+            int hrtm11 = 0;
+            int hrtm12 = 0;
+            int nenTotal = 0;
+            int nenLimit = 0;
+            int h284ov01b = 0;
+            int h284ov02b = 0;
+            int h284ov03b = 0;
+            int h284ov04b = 0;
+            int h284ov05b = 0;
+            int h284ov06b = 0;
+            int h284ov07b = 0;
+            int h284ov08b = 0;
+            int h284ov09b = 0;
+            int h284ov10b = 0;
+            int h284ov11b = 0;
+            int h284ov12b = 0;
             // The twelve monthly hour boxes are normalised before parsing. int.Parse throws on any
             // non-empty text that is not an integer, so only blank text takes the zero path.
             TBhrtm01.Text = lib.SetNumStr(TBhrtm01.Text);
@@ -64,32 +64,32 @@ namespace ADOMS
             // The "b" value for each month is its hours plus 10, for example 250 becomes 260. A
             // blank month leaves its "b" value at 0 rather than 10, because the addition happens
             // only in the non-blank branch.
-            if (TBhrtm01.Text == "") { ii = 0; } else { ii = int.Parse(TBhrtm01.Text); ww = ii + 10; }
-            if (TBhrtm02.Text == "") { jj = 0; } else { jj = int.Parse(TBhrtm02.Text); xx = jj + 10; }
-            if (TBhrtm03.Text == "") { kk = 0; } else { kk = int.Parse(TBhrtm03.Text); yy = kk + 10; }
-            if (TBhrtm04.Text == "") { ll = 0; } else { ll = int.Parse(TBhrtm04.Text); zz = ll + 10; }
-            if (TBhrtm05.Text == "") { mm = 0; } else { mm = int.Parse(TBhrtm05.Text); aaa = mm + 10; }
-            if (TBhrtm06.Text == "") { nn = 0; } else { nn = int.Parse(TBhrtm06.Text); bbb = nn + 10; }
-            if (TBhrtm07.Text == "") { oo = 0; } else { oo = int.Parse(TBhrtm07.Text); ccc = oo + 10; }
-            if (TBhrtm08.Text == "") { pp = 0; } else { pp = int.Parse(TBhrtm08.Text); ddd = pp + 10; }
-            if (TBhrtm09.Text == "") { qq = 0; } else { qq = int.Parse(TBhrtm09.Text); eee = qq + 10; }
-            if (TBhrtm10.Text == "") { rr = 0; } else { rr = int.Parse(TBhrtm10.Text); fff = rr + 10; }
-            if (TBhrtm11.Text == "") { ss = 0; } else { ss = int.Parse(TBhrtm11.Text); ggg = ss + 10; }
-            if (TBhrtm12.Text == "") { tt = 0; } else { tt = int.Parse(TBhrtm12.Text); hhh = tt + 10; }
+            if (TBhrtm01.Text == "") { hrtm01 = 0; } else { hrtm01 = int.Parse(TBhrtm01.Text); h284ov01b = hrtm01 + 10; }
+            if (TBhrtm02.Text == "") { hrtm02 = 0; } else { hrtm02 = int.Parse(TBhrtm02.Text); h284ov02b = hrtm02 + 10; }
+            if (TBhrtm03.Text == "") { hrtm03 = 0; } else { hrtm03 = int.Parse(TBhrtm03.Text); h284ov03b = hrtm03 + 10; }
+            if (TBhrtm04.Text == "") { hrtm04 = 0; } else { hrtm04 = int.Parse(TBhrtm04.Text); h284ov04b = hrtm04 + 10; }
+            if (TBhrtm05.Text == "") { hrtm05 = 0; } else { hrtm05 = int.Parse(TBhrtm05.Text); h284ov05b = hrtm05 + 10; }
+            if (TBhrtm06.Text == "") { hrtm06 = 0; } else { hrtm06 = int.Parse(TBhrtm06.Text); h284ov06b = hrtm06 + 10; }
+            if (TBhrtm07.Text == "") { hrtm07 = 0; } else { hrtm07 = int.Parse(TBhrtm07.Text); h284ov07b = hrtm07 + 10; }
+            if (TBhrtm08.Text == "") { hrtm08 = 0; } else { hrtm08 = int.Parse(TBhrtm08.Text); h284ov08b = hrtm08 + 10; }
+            if (TBhrtm09.Text == "") { hrtm09 = 0; } else { hrtm09 = int.Parse(TBhrtm09.Text); h284ov09b = hrtm09 + 10; }
+            if (TBhrtm10.Text == "") { hrtm10 = 0; } else { hrtm10 = int.Parse(TBhrtm10.Text); h284ov10b = hrtm10 + 10; }
+            if (TBhrtm11.Text == "") { hrtm11 = 0; } else { hrtm11 = int.Parse(TBhrtm11.Text); h284ov11b = hrtm11 + 10; }
+            if (TBhrtm12.Text == "") { hrtm12 = 0; } else { hrtm12 = int.Parse(TBhrtm12.Text); h284ov12b = hrtm12 + 10; }
             // These writes happen before the limit checks, so the "b" boxes always show the
             // plus-10 figure whatever the mode.
-            TBh284ov01b.Text = ww.ToString();
-            TBh284ov02b.Text = xx.ToString();
-            TBh284ov03b.Text = yy.ToString();
-            TBh284ov04b.Text = zz.ToString();
-            TBh284ov05b.Text = aaa.ToString();
-            TBh284ov06b.Text = bbb.ToString();
-            TBh284ov07b.Text = ccc.ToString();
-            TBh284ov08b.Text = ddd.ToString();
-            TBh284ov09b.Text = eee.ToString();
-            TBh284ov10b.Text = fff.ToString();
-            TBh284ov11b.Text = ggg.ToString();
-            TBh284ov12b.Text = hhh.ToString();
+            TBh284ov01b.Text = h284ov01b.ToString();
+            TBh284ov02b.Text = h284ov02b.ToString();
+            TBh284ov03b.Text = h284ov03b.ToString();
+            TBh284ov04b.Text = h284ov04b.ToString();
+            TBh284ov05b.Text = h284ov05b.ToString();
+            TBh284ov06b.Text = h284ov06b.ToString();
+            TBh284ov07b.Text = h284ov07b.ToString();
+            TBh284ov08b.Text = h284ov08b.ToString();
+            TBh284ov09b.Text = h284ov09b.ToString();
+            TBh284ov10b.Text = h284ov10b.ToString();
+            TBh284ov11b.Text = h284ov11b.ToString();
+            TBh284ov12b.Text = h284ov12b.ToString();
 
             // There are thirteen weekly boxes, and they are summed and multiplied by 4 further
             // down.
@@ -180,19 +180,19 @@ namespace ADOMS
             if (TBhhrtm13.Text == "") { i113 = 0; } else { i113 = int.Parse(TBhhrtm13.Text); }
 
             // The checkbox raises the yearly limit from 3300 to 3400. The same value is used for
-            // the monthly total (vv) and for the weekly-based total (i017b), so both comparisons
+            // the monthly total (nenLimit) and for the weekly-based total (i017b), so both comparisons
             // always use one limit.
             if (CHksencyo.IsChecked is true)
             {
                 Lbh284ov12.Content = "3400";
-                vv = 3400;
+                nenLimit = 3400;
                 Lbh284ov12w52.Content = "3400";
                 i017b = 3400;
             }
             else
             {
                 Lbh284ov12.Content = "3300";
-                vv = 3300;
+                nenLimit = 3300;
                 Lbh284ov12w52.Content = "3300";
                 i017b = 3300;
             }
@@ -207,10 +207,10 @@ namespace ADOMS
                 LbhhrtmOv.Content = "2080";
             }
 
-            // This is the yearly total of the twelve months. It is compared with vv using a strict
+            // This is the yearly total of the twelve months. It is compared with nenLimit using a strict
             // greater-than, so a total exactly at the limit stays white.
-            uu = ii + jj + kk + ll + mm + nn + oo + pp + qq + rr + ss + tt;
-            TBhrtm.Text = uu.ToString();
+            nenTotal = hrtm01 + hrtm02 + hrtm03 + hrtm04 + hrtm05 + hrtm06 + hrtm07 + hrtm08 + hrtm09 + hrtm10 + hrtm11 + hrtm12;
+            TBhrtm.Text = nenTotal.ToString();
             // Thirteen values multiplied by 4 give a 52-period figure, for example 13 boxes
             // summing to 250 give 1000.
             i017a = (i001 + i002 + i003 + i004 + i005 + i006 + i007 + i008 + i009 + i010 + i011 + i012 + i013) * 4;
@@ -219,7 +219,7 @@ namespace ADOMS
             i017c = (i101 + i102 + i103 + i104 + i105 + i106 + i107 + i108 + i109 + i110 + i111 + i112 + i113) * 4;
             TBhhrtm.Text = i017c.ToString();
             // The comparison is strict, so for example 3300 against a limit of 3300 is not marked.
-            if (uu > vv)
+            if (nenTotal > nenLimit)
             {
                 TBhrtm.Background = brusRE;
             }
@@ -236,7 +236,7 @@ namespace ADOMS
                 TBwhrtm.Background = brusWH;
             }
 
-            // For each month, week or holiday entry, the oo/o, rr/r and hh/h variables hold the
+            // For each month, week or holiday entry, the hrtm07/o, hrtm10/r and hh/h variables hold the
             // length of the over-limit run that ends at that entry, and 0 when the entry is within
             // the limit. o11, r10 and h10 carry the run length so far. o17, r16 and h16 count all
             // entries over the limit, whether in a run or not.
@@ -294,7 +294,7 @@ namespace ADOMS
             {
                 // The first month starts a run at 1 and seeds the carry, so later months can add
                 // to it.
-                if (ii > 284)
+                if (hrtm01 > 284)
                 {
                     oo1 = 1;
                     o11 = oo1;
@@ -305,7 +305,7 @@ namespace ADOMS
                     oo1 = 0;
                     o11 = 0;
                 }
-                if (jj > 284)
+                if (hrtm02 > 284)
                 {
                     // A month over the limit extends the run by one, and a month within it resets
                     // the run to 0. For example, months over, over, over, within, over give 1, 2,
@@ -319,7 +319,7 @@ namespace ADOMS
                     oo2 = 0;
                     o11 = 0;
                 }
-                if (kk > 284)
+                if (hrtm03 > 284)
                 {
                     oo3 = 1 + o11;
                     o11++;
@@ -330,7 +330,7 @@ namespace ADOMS
                     oo3 = 0;
                     o11 = 0;
                 }
-                if (ll > 284)
+                if (hrtm04 > 284)
                 {
                     oo4 = 1 + o11;
                     o11++;
@@ -341,7 +341,7 @@ namespace ADOMS
                     oo4 = 0;
                     o11 = 0;
                 }
-                if (mm > 284)
+                if (hrtm05 > 284)
                 {
                     oo5 = 1 + o11;
                     o11++;
@@ -352,7 +352,7 @@ namespace ADOMS
                     oo5 = 0;
                     o11 = 0;
                 }
-                if (nn > 284)
+                if (hrtm06 > 284)
                 {
                     oo6 = 1 + o11;
                     o11++;
@@ -363,7 +363,7 @@ namespace ADOMS
                     oo6 = 0;
                     o11 = 0;
                 }
-                if (oo > 284)
+                if (hrtm07 > 284)
                 {
                     oo7 = 1 + o11;
                     o11++;
@@ -374,7 +374,7 @@ namespace ADOMS
                     oo7 = 0;
                     o11 = 0;
                 }
-                if (pp > 284)
+                if (hrtm08 > 284)
                 {
                     oo8 = 1 + o11;
                     o11++;
@@ -385,7 +385,7 @@ namespace ADOMS
                     oo8 = 0;
                     o11 = 0;
                 }
-                if (qq > 284)
+                if (hrtm09 > 284)
                 {
                     oo9 = 1 + o11;
                     o11++;
@@ -396,7 +396,7 @@ namespace ADOMS
                     oo9 = 0;
                     o11 = 0;
                 }
-                if (rr > 284)
+                if (hrtm10 > 284)
                 {
                     o10 = 1 + o11;
                     o11++;
@@ -407,7 +407,7 @@ namespace ADOMS
                     o10 = 0;
                     o11 = 0;
                 }
-                if (ss > 284)
+                if (hrtm11 > 284)
                 {
                     o12 = 1 + o11;
                     o11++;
@@ -418,7 +418,7 @@ namespace ADOMS
                     o12 = 0;
                     o11 = 0;
                 }
-                if (tt > 284)
+                if (hrtm12 > 284)
                 {
                     o13 = 1 + o11;
                     o11++;
@@ -584,7 +584,7 @@ namespace ADOMS
             // is the same as in "tr" mode.
             if (strTypeMode == "bu")
             {
-                if (ii > 281)
+                if (hrtm01 > 281)
                 {
                     oo1 = 1;
                     o11 = oo1;
@@ -595,7 +595,7 @@ namespace ADOMS
                     oo1 = 0;
                     o11 = 0;
                 }
-                if (jj > 281)
+                if (hrtm02 > 281)
                 {
                     oo2 = 1 + o11;
                     o11++;
@@ -606,7 +606,7 @@ namespace ADOMS
                     oo2 = 0;
                     o11 = 0;
                 }
-                if (kk > 281)
+                if (hrtm03 > 281)
                 {
                     oo3 = 1 + o11;
                     o11++;
@@ -617,7 +617,7 @@ namespace ADOMS
                     oo3 = 0;
                     o11 = 0;
                 }
-                if (ll > 281)
+                if (hrtm04 > 281)
                 {
                     oo4 = 1 + o11;
                     o11++;
@@ -628,7 +628,7 @@ namespace ADOMS
                     oo4 = 0;
                     o11 = 0;
                 }
-                if (mm > 281)
+                if (hrtm05 > 281)
                 {
                     oo5 = 1 + o11;
                     o11++;
@@ -639,7 +639,7 @@ namespace ADOMS
                     oo5 = 0;
                     o11 = 0;
                 }
-                if (nn > 281)
+                if (hrtm06 > 281)
                 {
                     oo6 = 1 + o11;
                     o11++;
@@ -650,7 +650,7 @@ namespace ADOMS
                     oo6 = 0;
                     o11 = 0;
                 }
-                if (oo > 281)
+                if (hrtm07 > 281)
                 {
                     oo7 = 1 + o11;
                     o11++;
@@ -661,7 +661,7 @@ namespace ADOMS
                     oo7 = 0;
                     o11 = 0;
                 }
-                if (pp > 281)
+                if (hrtm08 > 281)
                 {
                     oo8 = 1 + o11;
                     o11++;
@@ -672,7 +672,7 @@ namespace ADOMS
                     oo8 = 0;
                     o11 = 0;
                 }
-                if (qq > 281)
+                if (hrtm09 > 281)
                 {
                     oo9 = 1 + o11;
                     o11++;
@@ -683,7 +683,7 @@ namespace ADOMS
                     oo9 = 0;
                     o11 = 0;
                 }
-                if (rr > 281)
+                if (hrtm10 > 281)
                 {
                     o10 = 1 + o11;
                     o11++;
@@ -694,7 +694,7 @@ namespace ADOMS
                     o10 = 0;
                     o11 = 0;
                 }
-                if (ss > 281)
+                if (hrtm11 > 281)
                 {
                     o12 = 1 + o11;
                     o11++;
@@ -705,7 +705,7 @@ namespace ADOMS
                     o12 = 0;
                     o11 = 0;
                 }
-                if (tt > 281)
+                if (hrtm12 > 281)
                 {
                     o13 = 1 + o11;
                     o11++;
@@ -865,7 +865,7 @@ namespace ADOMS
                     // 68 in both cases.
                     if (Jmkei.SelectedValue.ToString() == "隔日勤務")
                     {
-                        if (ii > 262)
+                        if (hrtm01 > 262)
                         {
                             oo1 = 1;
                             o11 = oo1;
@@ -876,7 +876,7 @@ namespace ADOMS
                             oo1 = 0;
                             o11 = 0;
                         }
-                        if (jj > 262)
+                        if (hrtm02 > 262)
                         {
                             oo2 = 1 + o11;
                             o11++;
@@ -887,7 +887,7 @@ namespace ADOMS
                             oo2 = 0;
                             o11 = 0;
                         }
-                        if (kk > 262)
+                        if (hrtm03 > 262)
                         {
                             oo3 = 1 + o11;
                             o11++;
@@ -898,7 +898,7 @@ namespace ADOMS
                             oo3 = 0;
                             o11 = 0;
                         }
-                        if (ll > 262)
+                        if (hrtm04 > 262)
                         {
                             oo4 = 1 + o11;
                             o11++;
@@ -909,7 +909,7 @@ namespace ADOMS
                             oo4 = 0;
                             o11 = 0;
                         }
-                        if (mm > 262)
+                        if (hrtm05 > 262)
                         {
                             oo5 = 1 + o11;
                             o11++;
@@ -920,7 +920,7 @@ namespace ADOMS
                             oo5 = 0;
                             o11 = 0;
                         }
-                        if (nn > 262)
+                        if (hrtm06 > 262)
                         {
                             oo6 = 1 + o11;
                             o11++;
@@ -931,7 +931,7 @@ namespace ADOMS
                             oo6 = 0;
                             o11 = 0;
                         }
-                        if (oo > 262)
+                        if (hrtm07 > 262)
                         {
                             oo7 = 1 + o11;
                             o11++;
@@ -942,7 +942,7 @@ namespace ADOMS
                             oo7 = 0;
                             o11 = 0;
                         }
-                        if (pp > 262)
+                        if (hrtm08 > 262)
                         {
                             oo8 = 1 + o11;
                             o11++;
@@ -953,7 +953,7 @@ namespace ADOMS
                             oo8 = 0;
                             o11 = 0;
                         }
-                        if (qq > 262)
+                        if (hrtm09 > 262)
                         {
                             oo9 = 1 + o11;
                             o11++;
@@ -964,7 +964,7 @@ namespace ADOMS
                             oo9 = 0;
                             o11 = 0;
                         }
-                        if (rr > 262)
+                        if (hrtm10 > 262)
                         {
                             o10 = 1 + o11;
                             o11++;
@@ -975,7 +975,7 @@ namespace ADOMS
                             o10 = 0;
                             o11 = 0;
                         }
-                        if (ss > 262)
+                        if (hrtm11 > 262)
                         {
                             o12 = 1 + o11;
                             o11++;
@@ -986,7 +986,7 @@ namespace ADOMS
                             o12 = 0;
                             o11 = 0;
                         }
-                        if (tt > 262)
+                        if (hrtm12 > 262)
                         {
                             o13 = 1 + o11;
                             o11++;
@@ -1148,7 +1148,7 @@ namespace ADOMS
                     {
                         // This branch uses the same limits as "tr" mode, 284 for a month and 68
                         // for a week.
-                        if (ii > 284)
+                        if (hrtm01 > 284)
                         {
                             oo1 = 1;
                             o11 = oo1;
@@ -1159,7 +1159,7 @@ namespace ADOMS
                             oo1 = 0;
                             o11 = 0;
                         }
-                        if (jj > 284)
+                        if (hrtm02 > 284)
                         {
                             oo2 = 1 + o11;
                             o11++;
@@ -1170,7 +1170,7 @@ namespace ADOMS
                             oo2 = 0;
                             o11 = 0;
                         }
-                        if (kk > 284)
+                        if (hrtm03 > 284)
                         {
                             oo3 = 1 + o11;
                             o11++;
@@ -1181,7 +1181,7 @@ namespace ADOMS
                             oo3 = 0;
                             o11 = 0;
                         }
-                        if (ll > 284)
+                        if (hrtm04 > 284)
                         {
                             oo4 = 1 + o11;
                             o11++;
@@ -1192,7 +1192,7 @@ namespace ADOMS
                             oo4 = 0;
                             o11 = 0;
                         }
-                        if (mm > 284)
+                        if (hrtm05 > 284)
                         {
                             oo5 = 1 + o11;
                             o11++;
@@ -1203,7 +1203,7 @@ namespace ADOMS
                             oo5 = 0;
                             o11 = 0;
                         }
-                        if (nn > 284)
+                        if (hrtm06 > 284)
                         {
                             oo6 = 1 + o11;
                             o11++;
@@ -1214,7 +1214,7 @@ namespace ADOMS
                             oo6 = 0;
                             o11 = 0;
                         }
-                        if (oo > 284)
+                        if (hrtm07 > 284)
                         {
                             oo7 = 1 + o11;
                             o11++;
@@ -1225,7 +1225,7 @@ namespace ADOMS
                             oo7 = 0;
                             o11 = 0;
                         }
-                        if (pp > 284)
+                        if (hrtm08 > 284)
                         {
                             oo8 = 1 + o11;
                             o11++;
@@ -1236,7 +1236,7 @@ namespace ADOMS
                             oo8 = 0;
                             o11 = 0;
                         }
-                        if (qq > 284)
+                        if (hrtm09 > 284)
                         {
                             oo9 = 1 + o11;
                             o11++;
@@ -1247,7 +1247,7 @@ namespace ADOMS
                             oo9 = 0;
                             o11 = 0;
                         }
-                        if (rr > 284)
+                        if (hrtm10 > 284)
                         {
                             o10 = 1 + o11;
                             o11++;
@@ -1258,7 +1258,7 @@ namespace ADOMS
                             o10 = 0;
                             o11 = 0;
                         }
-                        if (ss > 284)
+                        if (hrtm11 > 284)
                         {
                             o12 = 1 + o11;
                             o11++;
@@ -1269,7 +1269,7 @@ namespace ADOMS
                             o12 = 0;
                             o11 = 0;
                         }
-                        if (tt > 284)
+                        if (hrtm12 > 284)
                         {
                             o13 = 1 + o11;
                             o11++;
