@@ -40,7 +40,7 @@ namespace ADOMS
             {
                 int wyed = 0;
                 int wmed = 0;
-                string[] youbi = new string[13];
+                string[] nengetsu = new string[13];
                 // Both date boxes are parsed before anything is built, so a malformed date throws
                 // into the outer catch and no workbook is created. The second parse only checks
                 // the format; its result is not kept.
@@ -54,15 +54,15 @@ namespace ADOMS
                 // The fiscal-year label is the start year, taken before the loop below can advance
                 // wyed past December.
                 string wNendo = wyed.ToString("0000");
-                // Fills youbi[1..12] with twelve consecutive "yyyyMM" keys, wrapping from December
+                // Fills nengetsu[1..12] with twelve consecutive "yyyyMM" keys, wrapping from December
                 // to January of the next year. For example, a start of 2024/04 gives 202404 …
                 // 202412, 202501 … 202503. Index 0 is never used, so month wc lines up with
-                // youbi[wc].
+                // nengetsu[wc].
                 for (int wx = 1; wx <= 12; wx++)
                 {
                     // These keys must match the 年月 column of dthantei exactly, because the
                     // per-driver select compares them as strings.
-                    youbi[wx] = wyed.ToString("0000") + wmed.ToString("00");
+                    nengetsu[wx] = wyed.ToString("0000") + wmed.ToString("00");
                     if (wmed == 12)
                     {
                         wmed = 1;
@@ -211,84 +211,84 @@ namespace ADOMS
                 wsheet.Range("B" + wEr.ToString() + ":B" + wErCell2.ToString()).Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
                 // The month headings are the same yyyyMM keys used for the lookups, so column C is
                 // the first month and column N is the twelfth.
-                wsheet.Cell("C" + wEr.ToString()).Value = youbi[1].ToString();
+                wsheet.Cell("C" + wEr.ToString()).Value = nengetsu[1].ToString();
                 wsheet.Cell("C" + wEr.ToString()).Style.Font.SetBold(false).Font.SetFontSize(12);
                 wsheet.Cell("C" + wEr.ToString()).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
                 wsheet.Cell("C" + wEr.ToString()).Style.Alignment.Vertical = XLAlignmentVerticalValues.Center;
                 wsheet.Range("C" + wEr.ToString() + ":C" + wErCell2.ToString()).Merge();
                 wsheet.Range("C" + wEr.ToString() + ":C" + wErCell2.ToString()).Style.Fill.BackgroundColor = XLColor.WhiteSmoke;
                 wsheet.Range("C" + wEr.ToString() + ":C" + wErCell2.ToString()).Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
-                wsheet.Cell("D" + wEr.ToString()).Value = youbi[2].ToString();
+                wsheet.Cell("D" + wEr.ToString()).Value = nengetsu[2].ToString();
                 wsheet.Cell("D" + wEr.ToString()).Style.Font.SetBold(false).Font.SetFontSize(12);
                 wsheet.Cell("D" + wEr.ToString()).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
                 wsheet.Cell("D" + wEr.ToString()).Style.Alignment.Vertical = XLAlignmentVerticalValues.Center;
                 wsheet.Range("D" + wEr.ToString() + ":D" + wErCell2.ToString()).Merge();
                 wsheet.Range("D" + wEr.ToString() + ":D" + wErCell2.ToString()).Style.Fill.BackgroundColor = XLColor.WhiteSmoke;
                 wsheet.Range("D" + wEr.ToString() + ":D" + wErCell2.ToString()).Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
-                wsheet.Cell("E" + wEr.ToString()).Value = youbi[3].ToString();
+                wsheet.Cell("E" + wEr.ToString()).Value = nengetsu[3].ToString();
                 wsheet.Cell("E" + wEr.ToString()).Style.Font.SetBold(false).Font.SetFontSize(12);
                 wsheet.Cell("E" + wEr.ToString()).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
                 wsheet.Cell("E" + wEr.ToString()).Style.Alignment.Vertical = XLAlignmentVerticalValues.Center;
                 wsheet.Range("E" + wEr.ToString() + ":E" + wErCell2.ToString()).Merge();
                 wsheet.Range("E" + wEr.ToString() + ":E" + wErCell2.ToString()).Style.Fill.BackgroundColor = XLColor.WhiteSmoke;
                 wsheet.Range("E" + wEr.ToString() + ":E" + wErCell2.ToString()).Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
-                wsheet.Cell("F" + wEr.ToString()).Value = youbi[4].ToString();
+                wsheet.Cell("F" + wEr.ToString()).Value = nengetsu[4].ToString();
                 wsheet.Cell("F" + wEr.ToString()).Style.Font.SetBold(false).Font.SetFontSize(12);
                 wsheet.Cell("F" + wEr.ToString()).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
                 wsheet.Cell("F" + wEr.ToString()).Style.Alignment.Vertical = XLAlignmentVerticalValues.Center;
                 wsheet.Range("F" + wEr.ToString() + ":F" + wErCell2.ToString()).Merge();
                 wsheet.Range("F" + wEr.ToString() + ":F" + wErCell2.ToString()).Style.Fill.BackgroundColor = XLColor.WhiteSmoke;
                 wsheet.Range("F" + wEr.ToString() + ":F" + wErCell2.ToString()).Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
-                wsheet.Cell("G" + wEr.ToString()).Value = youbi[5].ToString();
+                wsheet.Cell("G" + wEr.ToString()).Value = nengetsu[5].ToString();
                 wsheet.Cell("G" + wEr.ToString()).Style.Font.SetBold(false).Font.SetFontSize(12);
                 wsheet.Cell("G" + wEr.ToString()).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
                 wsheet.Cell("G" + wEr.ToString()).Style.Alignment.Vertical = XLAlignmentVerticalValues.Center;
                 wsheet.Range("G" + wEr.ToString() + ":G" + wErCell2.ToString()).Merge();
                 wsheet.Range("G" + wEr.ToString() + ":G" + wErCell2.ToString()).Style.Fill.BackgroundColor = XLColor.WhiteSmoke;
                 wsheet.Range("G" + wEr.ToString() + ":G" + wErCell2.ToString()).Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
-                wsheet.Cell("H" + wEr.ToString()).Value = youbi[6].ToString();
+                wsheet.Cell("H" + wEr.ToString()).Value = nengetsu[6].ToString();
                 wsheet.Cell("H" + wEr.ToString()).Style.Font.SetBold(false).Font.SetFontSize(12);
                 wsheet.Cell("H" + wEr.ToString()).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
                 wsheet.Cell("H" + wEr.ToString()).Style.Alignment.Vertical = XLAlignmentVerticalValues.Center;
                 wsheet.Range("H" + wEr.ToString() + ":H" + wEr.ToString()).Merge();
                 wsheet.Range("H" + wEr.ToString() + ":H" + wEr.ToString()).Style.Fill.BackgroundColor = XLColor.WhiteSmoke;
                 wsheet.Range("H" + wEr.ToString() + ":H" + wEr.ToString()).Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
-                wsheet.Cell("I" + wEr.ToString()).Value = youbi[7].ToString();
+                wsheet.Cell("I" + wEr.ToString()).Value = nengetsu[7].ToString();
                 wsheet.Cell("I" + wEr.ToString()).Style.Font.SetBold(false).Font.SetFontSize(12);
                 wsheet.Cell("I" + wEr.ToString()).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
                 wsheet.Cell("I" + wEr.ToString()).Style.Alignment.Vertical = XLAlignmentVerticalValues.Center;
                 wsheet.Range("I" + wEr.ToString() + ":I" + wEr.ToString()).Merge();
                 wsheet.Range("I" + wEr.ToString() + ":I" + wEr.ToString()).Style.Fill.BackgroundColor = XLColor.WhiteSmoke;
                 wsheet.Range("I" + wEr.ToString() + ":I" + wEr.ToString()).Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
-                wsheet.Cell("J" + wEr.ToString()).Value = youbi[8].ToString();
+                wsheet.Cell("J" + wEr.ToString()).Value = nengetsu[8].ToString();
                 wsheet.Cell("J" + wEr.ToString()).Style.Font.SetBold(false).Font.SetFontSize(12);
                 wsheet.Cell("J" + wEr.ToString()).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
                 wsheet.Cell("J" + wEr.ToString()).Style.Alignment.Vertical = XLAlignmentVerticalValues.Center;
                 wsheet.Range("J" + wEr.ToString() + ":J" + wEr.ToString()).Merge();
                 wsheet.Range("J" + wEr.ToString() + ":J" + wEr.ToString()).Style.Fill.BackgroundColor = XLColor.WhiteSmoke;
                 wsheet.Range("J" + wEr.ToString() + ":J" + wEr.ToString()).Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
-                wsheet.Cell("K" + wEr.ToString()).Value = youbi[9].ToString();
+                wsheet.Cell("K" + wEr.ToString()).Value = nengetsu[9].ToString();
                 wsheet.Cell("K" + wEr.ToString()).Style.Font.SetBold(false).Font.SetFontSize(12);
                 wsheet.Cell("K" + wEr.ToString()).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
                 wsheet.Cell("K" + wEr.ToString()).Style.Alignment.Vertical = XLAlignmentVerticalValues.Center;
                 wsheet.Range("K" + wEr.ToString() + ":K" + wEr.ToString()).Merge();
                 wsheet.Range("K" + wEr.ToString() + ":K" + wEr.ToString()).Style.Fill.BackgroundColor = XLColor.WhiteSmoke;
                 wsheet.Range("K" + wEr.ToString() + ":K" + wEr.ToString()).Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
-                wsheet.Cell("L" + wEr.ToString()).Value = youbi[10].ToString();
+                wsheet.Cell("L" + wEr.ToString()).Value = nengetsu[10].ToString();
                 wsheet.Cell("L" + wEr.ToString()).Style.Font.SetBold(false).Font.SetFontSize(12);
                 wsheet.Cell("L" + wEr.ToString()).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
                 wsheet.Cell("L" + wEr.ToString()).Style.Alignment.Vertical = XLAlignmentVerticalValues.Center;
                 wsheet.Range("L" + wEr.ToString() + ":L" + wEr.ToString()).Merge();
                 wsheet.Range("L" + wEr.ToString() + ":L" + wEr.ToString()).Style.Fill.BackgroundColor = XLColor.WhiteSmoke;
                 wsheet.Range("L" + wEr.ToString() + ":L" + wEr.ToString()).Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
-                wsheet.Cell("M" + wEr.ToString()).Value = youbi[11].ToString();
+                wsheet.Cell("M" + wEr.ToString()).Value = nengetsu[11].ToString();
                 wsheet.Cell("M" + wEr.ToString()).Style.Font.SetBold(false).Font.SetFontSize(12);
                 wsheet.Cell("M" + wEr.ToString()).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
                 wsheet.Cell("M" + wEr.ToString()).Style.Alignment.Vertical = XLAlignmentVerticalValues.Center;
                 wsheet.Range("M" + wEr.ToString() + ":M" + wErCell2.ToString()).Merge();
                 wsheet.Range("M" + wEr.ToString() + ":M" + wErCell2.ToString()).Style.Fill.BackgroundColor = XLColor.WhiteSmoke;
                 wsheet.Range("M" + wEr.ToString() + ":M" + wErCell2.ToString()).Style.Border.OutsideBorder = XLBorderStyleValues.Thin;
-                wsheet.Cell("N" + wEr.ToString()).Value = youbi[12].ToString();
+                wsheet.Cell("N" + wEr.ToString()).Value = nengetsu[12].ToString();
                 wsheet.Cell("N" + wEr.ToString()).Style.Font.SetBold(false).Font.SetFontSize(12);
                 wsheet.Cell("N" + wEr.ToString()).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
                 wsheet.Cell("N" + wEr.ToString()).Style.Alignment.Vertical = XLAlignmentVerticalValues.Center;
@@ -388,7 +388,7 @@ namespace ADOMS
                     // The arrays have size 13 so that month wc uses index wc. Index 0 stays 0.
                     int[] intGokeiNen = new int[13];
                     int[] intPic = new int[13];
-                    int intGokeiNenLastYear = 0;
+                    int intGokeiNenAll = 0;
                     int intErSansyouP = 0;
                     int intNenZan = 0;
                     int intErSansyouP3B = 0;
@@ -402,7 +402,7 @@ namespace ADOMS
                         intPic[wc] = 0;
                         // Sums the 労働時間8H越え values across every dthantei row for this driver and
                         // month. Blank cells are skipped rather than passed to CalcTPosM.
-                        foreach (var rowh2 in dthantei.Select("年月 = '" + youbi[wc].ToString() + "' and 運転者ID = '" + rowh["運転者ID"].ToString() + "'", "運転者ID,日付"))
+                        foreach (var rowh2 in dthantei.Select("年月 = '" + nengetsu[wc].ToString() + "' and 運転者ID = '" + rowh["運転者ID"].ToString() + "'", "運転者ID,日付"))
                         {
                             if (rowh2["労働時間8H越え"].ToString() != "")
                             {
@@ -438,11 +438,11 @@ namespace ADOMS
                         }
                         // The annual total is the plain sum of the twelve monthly totals, in the
                         // same units as the thresholds.
-                        intGokeiNenLastYear = intGokeiNenLastYear + intGokeiNen[wc];
+                        intGokeiNenAll = intGokeiNenAll + intGokeiNen[wc];
                     }
                     // A total above 57600 writes one violation record per driver each time the
                     // sheet is generated. A total of exactly 57600 is not a violation.
-                    if (intGokeiNenLastYear > 57600)
+                    if (intGokeiNenAll > 57600)
                     {
                         intErSansyouP = 4;
                         lib.InsertErrorlist("Y", rowh["運転者ID"].ToString(), wymd,
@@ -451,7 +451,7 @@ namespace ADOMS
                             "", "");
                     }
                     // 年残時間計算
-                    intNenZan = 57600 - intGokeiNenLastYear;
+                    intNenZan = 57600 - intGokeiNenAll;
                     // A negative remainder only marks the cell red. The minus sign is added when
                     // the cell is written. For example, a total of 60000 leaves -2400, which is
                     // shown as "-" plus SetHHMM2(2400).
@@ -740,7 +740,7 @@ namespace ADOMS
                     {
                         wsheet.Range("N" + wEr.ToString() + ":N" + wErCell2.ToString()).Style.Font.FontColor = XLColor.Red;
                     }
-                    wsheet.Cell("O" + wEr.ToString()).Value = lib.SetHHMM2(intGokeiNenLastYear);
+                    wsheet.Cell("O" + wEr.ToString()).Value = lib.SetHHMM2(intGokeiNenAll);
                     wsheet.Cell("O" + wEr.ToString()).Style.Font.SetBold(false).Font.SetFontSize(12);
                     wsheet.Cell("O" + wEr.ToString()).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
                     wsheet.Cell("O" + wEr.ToString()).Style.Alignment.Vertical = XLAlignmentVerticalValues.Center;

@@ -31,7 +31,7 @@ namespace ADOMS
             }
             try
             {
-                int heisei = 0;
+                int nendo = 0;
                 // wa is indexed from 1 so that wa[i] lines up with period number i. Slot 0 is left
                 // null and is never read.
                 string[] wa = new string[14];
@@ -42,13 +42,13 @@ namespace ADOMS
                 // The fiscal year is read from the first four characters of the start date text.
                 // This assumes the text begins with a four-digit year. A shorter or non-numeric
                 // start throws and is reported by the outer catch.
-                heisei = int.Parse(TByst.Text.Substring(0, 4));
+                nendo = int.Parse(TByst.Text.Substring(0, 4));
                 // sttm is parsed from characters 5 and 6. A start date text shorter than 7
                 // characters throws here before any sheet is built.
                 int sttm = int.Parse(TByst.Text.Substring(5, 2));
                 // Formatting with "0000" keeps the year at four digits in the title cell and in
                 // the error-list entries.
-                string ptheisei = heisei.ToString("0000");
+                string ptnendo = nendo.ToString("0000");
                 // The labels are the plain numbers 1 to 13, one for each four-week period. They
                 // are used as header text and as the value the 週 column is filtered on.
                 for (int i = 1; i <= 13; i++)
@@ -134,7 +134,7 @@ namespace ADOMS
                 rowcnti = 1;
                 ws.Cell("B" + rowcnti.ToString()).Value = "時間外労働時間年間表（４週区切）";
                 ws.Cell("B" + rowcnti.ToString()).Style.Font.SetBold(false).Font.SetFontSize(16);
-                ws.Cell("G" + rowcnti.ToString()).Value = ptheisei + "年度";
+                ws.Cell("G" + rowcnti.ToString()).Value = ptnendo + "年度";
                 ws.Cell("G" + rowcnti.ToString()).Style.Font.SetBold(false).Font.SetFontSize(16);
                 // The creation time is written into the sheet. The file name carries only the
                 // date, so two runs on the same day write to the same name.
@@ -441,7 +441,7 @@ namespace ADOMS
                         ydgai = 4; // ﾘﾝﾛｳ対象(年間合計)
                         // This runs once per driver each time the report is produced, so producing
                         // the report again calls InsertErrorlist again for the same drivers.
-                        lib.InsertErrorlist("Y", dr["運転者ID"].ToString(), nowf, ptheisei, 17, TBsono.Text, 1, "×", "", TBSosikinm.Text, dr["運転者名"].ToString(), TBkisanbi.Text, "", "");
+                        lib.InsertErrorlist("Y", dr["運転者ID"].ToString(), nowf, ptnendo, 17, TBsono.Text, 1, "×", "", TBSosikinm.Text, dr["運転者名"].ToString(), TBkisanbi.Text, "", "");
                     }
                     // zenji is the remaining allowance and goes negative once the limit is passed.
                     // For example, a year total of 58000 gives 57600 - 58000 = -400.

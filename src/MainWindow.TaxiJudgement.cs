@@ -776,33 +776,33 @@ namespace Adoms
                 // compared with a per-organisation limit.
                 if (dr["乗務形態"].ToString() == "車庫待ち隔勤")
                 {
-                    int w_snkmesu;
-                    w_snkmesu = 0;
+                    int w_kaisuuOver;
+                    w_kaisuuOver = 0;
                     string[] w_buf = new string[0];
                     // Column 20 of the organisation row holds the limit on occurrences. An empty
                     // value means 7, and a non-numeric one throws. A limit of 0 or below turns
                     // both count checks off.
                     w_buf = lib.LookupSosiki(TBsono.Text);
-                    int w_sootsumekkkken;
+                    int w_kaisuuJougen;
                     if (w_buf[20] == "")
                     {
-                        w_sootsumekkkken = 7;
+                        w_kaisuuJougen = 7;
                     }
                     else
                     {
-                        w_sootsumekkkken = int.Parse(w_buf[20]);
+                        w_kaisuuJougen = int.Parse(w_buf[20]);
                     }
-                    // w_snkmesu becomes positive when either the over-22H count or the combined
+                    // w_kaisuuOver becomes positive when either the over-22H count or the combined
                     // count exceeds the limit.
-                    if (w_sootsumekkkken > 0)
+                    if (w_kaisuuJougen > 0)
                     {
-                        if (w_itihi > w_sootsumekkkken)
+                        if (w_itihi > w_kaisuuJougen)
                         {
-                            w_snkmesu++;
+                            w_kaisuuOver++;
                         }
-                        if (w_chk1 > w_sootsumekkkken)
+                        if (w_chk1 > w_kaisuuJougen)
                         {
-                            w_snkmesu++;
+                            w_kaisuuOver++;
                         }
 
                     }
@@ -836,7 +836,7 @@ namespace Adoms
                             newRow["エラー区分"] = "MTK";
                             dtberror.Rows.Add(newRow);
                         }
-                        else if (w_snkmesu > 0)
+                        else if (w_kaisuuOver > 0)
                         {
                             lbuf = lib.LookupConfig(223);
                             bufhmin = int.Parse(lbuf[17]);
@@ -875,7 +875,7 @@ namespace Adoms
                                 // Puts the counts, the configured limit, the nap time and both
                                 // averages as HH:MM into the reason column, so the report shows
                                 // why the limit was judged exceeded.
-                                newRow["予期し得ない事象事由"] = "22H超＝" + w_itihi.ToString() + "、平均21H超＝" + w_chk2.ToString() + "　設定値＝" + w_sootsumekkkken.ToString() + "回\r\n"
+                                newRow["予期し得ない事象事由"] = "22H超＝" + w_itihi.ToString() + "、平均21H超＝" + w_chk2.ToString() + "　設定値＝" + w_kaisuuJougen.ToString() + "回\r\n"
                                             + "仮眠時間＝" + dr["仮眠時間合計"].ToString() + "\r\n"
                                             + "前の隔日勤務平均＝" + lib.SetHHMM2(w_mae) + "、次の隔日勤務平均＝" + lib.SetHHMM2(w_ato);
                                 newRow["項目1"] = lbuf[1];
