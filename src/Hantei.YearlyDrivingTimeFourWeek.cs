@@ -461,7 +461,7 @@ namespace ADOMS
                     int int_syuIhanFg = 0;
                     int int_hansyuCYOUKA = 0;
                     int int_youhi = 0;
-                    int yuen = 0;
+                    int intNenTotal = 0;
                     int int_youIhanFg = 0;
 
                     // These limits are in hours and are compared against minute totals × 60. The
@@ -656,14 +656,14 @@ namespace ADOMS
                         #endregion 
                         // The year total adds every block's minutes, including blocks that
                         // breached. The annual checks and column P both use this sum.
-                        yuen = yuen + intJikan[int_koumoku];
+                        intNenTotal = intNenTotal + intJikan[int_koumoku];
                     }
                     #endregion
 
 
                     // The limit is 2080 × 60 = 124800 minutes. Only the total across the 13 blocks
                     // is compared; individual blocks play no part here.
-                    if (yuen > 上限年 * 60)
+                    if (intNenTotal > 上限年 * 60)
                     {
                         int_hansyu = 1;
                         if (CHksencyo.IsChecked == false)
@@ -698,7 +698,7 @@ namespace ADOMS
                     // Both annual limits are set to 2080 hours, so a total over 124800 minutes
                     // passes both tests. int_hansyu ends at 2, and P is coloured red rather than
                     // blue.
-                    if (yuen > 上限年運転時間最大 * 60)
+                    if (intNenTotal > 上限年運転時間最大 * 60)
                     {
                         int_hansyu = 2;
                         
@@ -960,7 +960,7 @@ namespace ADOMS
                     // P and Q are merged over both of the driver's rows. The font colour is set on
                     // the lower cell of that merged range.
                     tr_renban = int_gyo + 1;
-                    worksheet.Cell("P" + int_gyo).Value = lib.SetHHMM2(yuen);
+                    worksheet.Cell("P" + int_gyo).Value = lib.SetHHMM2(intNenTotal);
                     worksheet.Cell("P" + int_gyo).Style.Font.SetBold(false).Font.SetFontSize(12);
                     worksheet.Cell("P" + int_gyo).Style.Alignment.Horizontal = XLAlignmentHorizontalValues.Center;
                     worksheet.Cell("P" + int_gyo).Style.Alignment.Vertical = XLAlignmentVerticalValues.Center; // 垂直方向を中央揃え

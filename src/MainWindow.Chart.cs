@@ -18,8 +18,8 @@ public partial class MainWindow : Window
     /// </summary>
     void GRF_Load(DataTable DTIn, String strYMD)
     {
-        int intFourct;
-        int intSyucT;
+        int intTsusanSt;
+        int intTsusanEd;
         int intday;
         int intday2;
         int intday3;
@@ -32,9 +32,9 @@ public partial class MainWindow : Window
         String strHi2;
         String strHi3;
 
-        int intSyucst1;
+        int intday1;
 
-        intSyucst1 = 0;
+        intday1 = 0;
 
         // The neighbouring days are built from strYMD, so the bands always cover four consecutive
         // calendar days, even across month and year ends.
@@ -50,7 +50,7 @@ public partial class MainWindow : Window
         // Each band's midnight becomes the origin that row times are measured from. It is
         // converted with the same GetMm_UnixTime call as the row values, so the units match when
         // GRF_Unkou subtracts one from the other.
-        intSyucst1 = lib.GetMm_UnixTime(lib.GetUnixTime(strd1, "00:00"));
+        intday1 = lib.GetMm_UnixTime(lib.GetUnixTime(strd1, "00:00"));
         intday = lib.GetMm_UnixTime(lib.GetUnixTime(strYMD, "00:00"));
         intday2 = lib.GetMm_UnixTime(lib.GetUnixTime(strd2, "00:00"));
         intday3 = lib.GetMm_UnixTime(lib.GetUnixTime(strd3, "00:00"));
@@ -97,12 +97,12 @@ public partial class MainWindow : Window
             // Rows with no total start or end are skipped here, before int.Parse, which would
             // throw on an empty string.
             if (dR["通算開始"].ToString() == "" || dR["通算終了"].ToString() == "") continue;
-            intFourct = lib.GetMm_UnixTime(int.Parse(dR["通算開始"].ToString()));
-            intSyucT = lib.GetMm_UnixTime(int.Parse(dR["通算終了"].ToString()));
+            intTsusanSt = lib.GetMm_UnixTime(int.Parse(dR["通算開始"].ToString()));
+            intTsusanEd = lib.GetMm_UnixTime(int.Parse(dR["通算終了"].ToString()));
             // A zero on either side means there is no usable time, so the row is not drawn.
-            if (intFourct != 0 && intSyucT != 0)
+            if (intTsusanSt != 0 && intTsusanEd != 0)
             {
-                GRF_Unkou(intFourct, intSyucT, dR["種別"].ToString(), intSyucst1, 0);
+                GRF_Unkou(intTsusanSt, intTsusanEd, dR["種別"].ToString(), intday1, 0);
             }
         }
 
@@ -110,11 +110,11 @@ public partial class MainWindow : Window
         foreach (DataRow dR in DTIn.Select("日付 = '" + strYMD + "'", "日付,開始分"))
         {
             if (dR["通算開始"].ToString() == "" || dR["通算終了"].ToString() == "") continue;
-            intFourct = lib.GetMm_UnixTime(int.Parse(dR["通算開始"].ToString()));
-            intSyucT = lib.GetMm_UnixTime(int.Parse(dR["通算終了"].ToString()));
-            if (intFourct != 0 && intSyucT != 0)
+            intTsusanSt = lib.GetMm_UnixTime(int.Parse(dR["通算開始"].ToString()));
+            intTsusanEd = lib.GetMm_UnixTime(int.Parse(dR["通算終了"].ToString()));
+            if (intTsusanSt != 0 && intTsusanEd != 0)
             {
-                GRF_Unkou(intFourct, intSyucT, dR["種別"].ToString(), intday, 150);
+                GRF_Unkou(intTsusanSt, intTsusanEd, dR["種別"].ToString(), intday, 150);
             }
         }
 
@@ -122,11 +122,11 @@ public partial class MainWindow : Window
         foreach (DataRow dR in DTIn.Select("日付 = '" + strd2 + "'", "日付,開始分"))
         {
             if (dR["通算開始"].ToString() == "" || dR["通算終了"].ToString() == "") continue;
-            intFourct = lib.GetMm_UnixTime(int.Parse(dR["通算開始"].ToString()));
-            intSyucT = lib.GetMm_UnixTime(int.Parse(dR["通算終了"].ToString()));
-            if (intFourct != 0 && intSyucT != 0)
+            intTsusanSt = lib.GetMm_UnixTime(int.Parse(dR["通算開始"].ToString()));
+            intTsusanEd = lib.GetMm_UnixTime(int.Parse(dR["通算終了"].ToString()));
+            if (intTsusanSt != 0 && intTsusanEd != 0)
             {
-                GRF_Unkou(intFourct, intSyucT, dR["種別"].ToString(), intday2, 300);
+                GRF_Unkou(intTsusanSt, intTsusanEd, dR["種別"].ToString(), intday2, 300);
             }
         }
 
@@ -134,11 +134,11 @@ public partial class MainWindow : Window
         foreach (DataRow dR in DTIn.Select("日付 = '" + strd3 + "'", "日付,開始分"))
         {
             if (dR["通算開始"].ToString() == "" || dR["通算終了"].ToString() == "") continue;
-            intFourct = lib.GetMm_UnixTime(int.Parse(dR["通算開始"].ToString()));
-            intSyucT = lib.GetMm_UnixTime(int.Parse(dR["通算終了"].ToString()));
-            if (intFourct != 0 && intSyucT != 0)
+            intTsusanSt = lib.GetMm_UnixTime(int.Parse(dR["通算開始"].ToString()));
+            intTsusanEd = lib.GetMm_UnixTime(int.Parse(dR["通算終了"].ToString()));
+            if (intTsusanSt != 0 && intTsusanEd != 0)
             {
-                GRF_Unkou(intFourct, intSyucT, dR["種別"].ToString(), intday3, 450);
+                GRF_Unkou(intTsusanSt, intTsusanEd, dR["種別"].ToString(), intday3, 450);
             }
         }
     }
