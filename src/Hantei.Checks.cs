@@ -355,18 +355,16 @@ namespace ADOMS
             //チェック事項１　１年ひとまとめ
             //今年のエラー削除
             dtberror.Clear();
-            {
-                ent = new Adoms.Context();
+            ent = new Adoms.Context();
 
-                Errorlists = ent.Errorlist
-                .Where(t => t.Sono.Equals(int.Parse(strSono)) && t.nendo.Equals(strNendo) && t.errkbn.Equals("Y"))
-                .ToList();
+            Errorlists = ent.Errorlist
+            .Where(t => t.Sono.Equals(int.Parse(strSono)) && t.nendo.Equals(strNendo) && t.errkbn.Equals("Y"))
+            .ToList();
 
-                ent.RemoveRange(Errorlists);
-                ent.SaveChanges();
+            ent.RemoveRange(Errorlists);
+            ent.SaveChanges();
 
-                ent.Dispose();
-            }
+            ent.Dispose();
             dthantei.Clear();
             DateTime dtWkStMae = DateTime.Parse(strSt);
             DateTime dtWkStAto = DateTime.Parse(strEd);
