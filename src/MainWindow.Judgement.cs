@@ -950,12 +950,12 @@ namespace Adoms
                                     if (int.Parse(dr_k["開始分"].ToString()) < Aiab3)
                                     {
                                         Aiab1 = int.Parse(dr_k["開始分"].ToString());
-                                        // The offset uses the neighbour's 通番 as a day count,
-                                        // matching the 1440 × 通番 scale of the cumulative minutes
-                                        // when there are no extra trips.
-                                        Aiab1 = Aiab1 + (1440 * D2);
+                                        // The offset is the neighbour's day in cumulative
+                                        // minutes (its 通算開始分 cut to whole days), so extra
+                                        // trips earlier in the period do not shift it.
+                                        Aiab1 = Aiab1 + (1440 * (IIs / 1440));
                                         Aiab2 = int.Parse(dr_k["終了分"].ToString());
-                                        Aiab2 = Aiab2 + (1440 * D2);
+                                        Aiab2 = Aiab2 + (1440 * (IIs / 1440));
                                         // Split rest is clipped at the window end, so only the
                                         // part inside the 24 hours is subtracted.
                                         if (Aiab2 > Aiab3)
@@ -979,9 +979,9 @@ namespace Adoms
                                     if (int.Parse(dr_k["開始分"].ToString()) < Aiab3)
                                     {
                                         intSpnG1 = int.Parse(dr_k["開始分"].ToString());
-                                        intSpnG1 = intSpnG1 + (1440 * D2);
+                                        intSpnG1 = intSpnG1 + (1440 * (IIs / 1440));
                                         intSpnG2 = int.Parse(dr_k["終了分"].ToString());
-                                        intSpnG2 = intSpnG2 + (1440 * D2);
+                                        intSpnG2 = intSpnG2 + (1440 * (IIs / 1440));
                                         if (intSpnG2 > Aiab3)
                                         {
                                             intSpnG2 = Aiab3;
