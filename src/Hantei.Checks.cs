@@ -497,7 +497,7 @@ namespace ADOMS
                 DateTime WkEx1w = WkSt.AddDays(6);
                 int h4 = 0;
                 int h4x = 0;
-                DateTime dt1;
+                DateTime dt1 = dtWkStMae;
                 // Index 17 of config 20 holds the weekly limit in hours, and this turns it into
                 // minutes, so 40 gives 2,400. int.Parse throws if that entry is not an integer.
                 int iKijunH = int.Parse(lib.LookupConfig(20)[17]) * 60;
@@ -518,9 +518,9 @@ namespace ADOMS
                     }
                     else
                     {
-                        // Each two-week block closes only when a row dated after it turns up. The
-                        // last block's sums are never checked, and the check is logged against the
-                        // first row of the next block. Integer division truncates: 1,201 + 1,200
+                        // Each two-week block closes when a row dated after it turns up, and the
+                        // check is logged against the first row of the next block. The last block
+                        // is checked after the loop. Integer division truncates: 1,201 + 1,200
                         // minutes gives 2,401 / 2 = 1,200.
                         if ((h4 + h4x) / 2 > iKijunH)
                         {
@@ -536,6 +536,12 @@ namespace ADOMS
                         h4 = lib.CalcTPosM(WRdr1["運転時間合計"].ToString());
                         h4x = 0;
                     }
+                }
+                // No later row closes the last block, so it is checked here on the last row's date.
+                if ((h4 + h4x) / 2 > iKijunH)
+                {
+                    lib.InsertErrorlist("Y", TBuid.Text, dt1, strNendo, 20, TBsono.Text,
+                                1, "×", "", TBSosikinm.Text, TBUnm.Text, TBkisanbi.Text, "", "");
                 }
             }
 
@@ -614,9 +620,8 @@ namespace ADOMS
                     }
                     else
                     {
-                        // Same closing rule as the two-week check. Only a row past the window end
-                        // closes it, so the last window is never judged and never added to
-                        // iTotal44.
+                        // Same closing rule as the two-week check: a row past the window end closes
+                        // it, and the last window is judged after the loop.
                         int hchk = (h42 + h4x2 + h4x24 + h4x34) / 4;
                         iTotal44 += h42 + h4x2 + h4x24 + h4x34;
                         if (hchk > ichk)
@@ -647,6 +652,25 @@ namespace ADOMS
                     // The 週 number goes on every row after any window closes. The row that closes
                     // a window therefore already carries the next window's number.
                     WRdr1["週"] = shu.ToString();
+                }
+                // No later row closes the last window, so it is judged here on the last row's date.
+                int hchkLast = (h42 + h4x2 + h4x24 + h4x34) / 4;
+                iTotal44 += h42 + h4x2 + h4x24 + h4x34;
+                if (hchkLast > ichk)
+                {
+                    lib.InsertErrorlist("Y", TBuid.Text, dt12, strNendo, 120, TBsono.Text,
+                                1, "×", "", TBSosikinm.Text, TBUnm.Text, TBkisanbi.Text, "", "４週平均１週" + sKjn + "時間超過");
+                }
+
+                if (hchkLast > ichk44)
+                {
+                    ict44 += 1;
+                }
+
+                if (iRoudou / 4 > iKijyun)
+                {
+                    lib.InsertErrorlist("Y", TBuid.Text, dt12, strNendo, 150, TBsono.Text,
+                                1, "×", "", TBSosikinm.Text, TBUnm.Text, TBkisanbi.Text, "", "");
                 }
                 if (CHkyoutei36.IsChecked == true)
                 {
