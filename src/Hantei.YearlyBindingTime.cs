@@ -575,12 +575,10 @@ namespace ADOMS
                                 int284more = 262;
                                 int310more = 270;
                                 DateTime dupymd;
-                                // Only days from DPstart up to the end date that lib.GetKisanmmed
-                                // gives for it are counted. This window depends on DPstart, not on
-                                // month j, so only days in month j that fall inside that fixed
-                                // window count.
-                                DateTime dstymd = DateTime.Parse(DPstart.Text);
-                                DateTime dedymd = DateTime.Parse(lib.GetKisanmmed(DPstart.Text));
+                                // Only days of month j, from its first day to its last, are
+                                // counted, as in the monthly sum below.
+                                DateTime dstymd = DateTime.Parse(stryyyymm[j].ToString().Substring(0, 4) + "/" + stryyyymm[j].ToString().Substring(4, 2) + "/01");
+                                DateTime dedymd = DateTime.Parse(lib.GetKisanmmed(dstymd.ToString("yyyy/MM/dd")));
                                 int chklength = 0;
                                 int c318 = 0;
                                 int nagaseNG = 0;
