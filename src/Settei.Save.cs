@@ -18,6 +18,9 @@ namespace ADOMS
             int intSono;
             int intTmp = 0;
 
+            // A number box that does not hold a whole number stops the save at the catch below.
+            try
+            {
             // The start date is the only field that must be filled in. Without it nothing is
             // checked or saved.
             if (TBkisanbi.Text == "")
@@ -45,7 +48,7 @@ namespace ADOMS
                         MessageBox.Show("2回平均１回が21時間を超える回数が０回です", "延長出来ません", MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
                     // Non-numeric text here makes int.Parse throw before any record is built or
-                    // saved.
+                    // saved, and the catch below shows a warning.
                     if (int.Parse(TBsmachisuu.Text) > 7)
                     {
                         MessageBox.Show("2回平均１回が21時間を超える回数は７回までです", "延長出来ません（保存できません）", MessageBoxButton.OK, MessageBoxImage.Warning);
@@ -66,9 +69,6 @@ namespace ADOMS
             {
                 var tmp = 0;
                 tmp = lib.NextSono();
-                // The new number is written back to TBsono before saving. The reselect after
-                // SetSosiki reads the number from this box.
-                TBsono.Text = tmp.ToString();
                 intSono = tmp;
                 // A new context is opened for each save and disposed after SaveChanges.
                 ent = new Adoms.Context();
@@ -81,7 +81,7 @@ namespace ADOMS
                 SoshikiN.kisanbi = TBkisanbi.Text;
                 // Numeric fields share one rule: empty text is stored as 0, otherwise the value
                 // goes through int.Parse. Text that is not a whole number throws, and the record
-                // is then neither added nor saved.
+                // is then neither added nor saved, and TBsono stays empty.
                 if (TBhrtm01.Text == "")
                 {
                     intTmp = 0;
@@ -1019,6 +1019,9 @@ namespace ADOMS
                 ent.Add(SoshikiN);
                 ent.SaveChanges();
                 ent.Dispose();
+                // The new number is written back to TBsono once saved. The reselect after
+                // SetSosiki reads the number from this box.
+                TBsono.Text = tmp.ToString();
             }
             else
             {
@@ -1976,6 +1979,11 @@ namespace ADOMS
             // the new number after an insert.
             SetSosiki();
             TBSosikinm.SelectedValue = TBsono.Text;
+            }
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+            {
+                MessageBox.Show("数値の入力に誤りがあります", "保存できません", MessageBoxButton.OK, MessageBoxImage.Warning);
+            }
         }
 
     }
