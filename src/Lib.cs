@@ -136,7 +136,7 @@ namespace Adoms
             {
                 if (strIn != null && strIn != "")
                 {
-                    if (System.Text.RegularExpressions.Regex.IsMatch(strIn, "^[.:0-9]*$") == false) { return strOut; }
+                    if (System.Text.RegularExpressions.Regex.IsMatch(strIn, "^[0-9]*$") == false) { return strOut; }
                     else
                     {
                         return strIn;

@@ -47,8 +47,8 @@ namespace ADOMS
             int h284ov10b = 0;
             int h284ov11b = 0;
             int h284ov12b = 0;
-            // The twelve monthly hour boxes are normalised before parsing. int.Parse throws on any
-            // non-empty text that is not an integer, so only blank text takes the zero path.
+            // The twelve monthly hour boxes are normalised before parsing: lib.SetNumStr clears any
+            // text that is not all digits, so int.Parse sees only digits or blank text.
             TBhrtm01.Text = lib.SetNumStr(TBhrtm01.Text);
             TBhrtm02.Text = lib.SetNumStr(TBhrtm02.Text);
             TBhrtm03.Text = lib.SetNumStr(TBhrtm03.Text);
